@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class CrossPromoView : View
+{
+
+		protected override void Start ()
+		{
+				base.Start ();
+		}
+}

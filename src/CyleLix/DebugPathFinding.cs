@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace CyleLix
+{
+    public class DebugPathFinding : MonoBehaviour
+    {
+        private void DrawDebug(PointInPlane[] poinInPlane)
+        {
+        }
+    }
+}

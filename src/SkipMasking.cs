@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class SkipMasking : MonoBehaviour
+{
+	#region METHODS UNITY
+	#endregion
+}

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ArabicSupport;
 using AlleTro;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI; 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using AlleTro;
-using UIGenericExtensions;
 using UIRectExtensions;
 
 public partial class CarouselPromotionsViewController : CrossPromotionsViewController

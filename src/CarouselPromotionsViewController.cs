@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using AlleTro;
-using UIGenericExtensions;
 using UIRectExtensions;
 
 public partial class CarouselPromotionsViewController : CrossPromotionsViewController
@@ -130,6 +129,7 @@ public partial class CarouselPromotionsViewController : CrossPromotionsViewContr
         touching = false;
 
 		timesInitialized++;
+		ShowIfMustShowOnStart(null);
 	}
 
 	protected override void NotifyLoadedPromotions(Promotions loadedPromotion)

@@ -10,6 +10,7 @@ public class CharactersManager : MonoBehaviour
 
     private void Awake()
     {
+        NotificationCenter.defaultCenter.addListener(SelectNewCharacter, NotificationTypes.oncharacterselected);
         SelectCharacter(GameDataSingleton.GetInstance.SelectedCharacter);
     }
 

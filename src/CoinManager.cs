@@ -33,8 +33,8 @@ public class CoinManager : MonoBehaviour
 			int x = index % scenenarioLength;
 			GameObject go = Instantiate(coinPrefab, Vector3.zero, Quaternion.identity) as GameObject;
 			RecollocateObstacles rec = go.GetComponent<RecollocateObstacles>();
-			rec.x = (float)(-x);
-			rec.y = (float)((index-x)/scenenarioLength);
+			rec.x = (int)(-x);
+			rec.y = (int)((index-x)/scenenarioLength);
 			rec.z = (float)(0);
 			go.transform.parent = this.transform;
 			go.transform.localPosition = Vector3.zero;

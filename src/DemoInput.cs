@@ -16,6 +16,7 @@ public class DemoInput : MonoBehaviour
 
 		private void Update ()
 		{
+				GetInputFromKeyboard ();
 		}
 
 		#endregion

@@ -188,6 +188,8 @@ public class GachaView : View
 
 		public void GetGemsFromRoulette (int gems)
 		{
+				GameDataSingleton.GetInstance.TotalGems += gems;
+				totalGems.text = GameDataSingleton.GetInstance.TotalGems.ToString ();
 		}
 
 		IEnumerator UpdateGems (int gems)

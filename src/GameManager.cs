@@ -94,6 +94,7 @@ public class GameManager : MonoBehaviour {
 
 		totalCoins = 0;
 		totalTime = 0f;
+		GameDataSingleton.GetInstance.CurrentScore = 0;
 		currentComboLevel = 0;
 		currentDifficultLevel = 0;
 		currentCoinLevel = 0;
@@ -159,6 +160,10 @@ public class GameManager : MonoBehaviour {
 
 			leftTime -= Time.deltaTime;
 			scoreText.text = Mathf.FloorToInt(totalTime).ToString();
+			if (Mathf.FloorToInt(totalTime) > GameDataSingleton.GetInstance.CurrentScore) {
+				GameDataSingleton.GetInstance.CurrentScore = Mathf.FloorToInt(totalTime);
+				NotificationCenter.defaultCenter.postNotification(new Notification(NotificationTypes.onincreasescore));
+			}
 			progressBarTime.fillAmount = Mathf.Lerp(leftTime/20,progressBarTime.fillAmount, 10f * Time.deltaTime);
 			progressBarTime.GetComponentInChildren<UI2DSprite>().fillAmount = Mathf.Lerp(leftTime/20,progressBarTime.fillAmount, 10f * Time.deltaTime);
 

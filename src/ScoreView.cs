@@ -112,40 +112,38 @@ public class ScoreView : View
 	
 		public void CheckAchievements ()
 		{
-				int achievementIndex = 0;
-
 				if (GameDataSingleton.GetInstance.BestScore < 20 &&
 				    GameDataSingleton.GetInstance.LastScore >= 20) {
-						Bridge.UnlockAchievement (AppData.GetInstance.iosAchievements [achievementIndex++]);
+						Bridge.UnlockAchievement (AppData.GetInstance.iosAchievements [0]);
 				}
 
 				if (GameDataSingleton.GetInstance.BestScore < 50 &&
 				    GameDataSingleton.GetInstance.LastScore >= 50) {
-						Bridge.UnlockAchievement (AppData.GetInstance.iosAchievements [achievementIndex++]);
+						Bridge.UnlockAchievement (AppData.GetInstance.iosAchievements [1]);
 				}
 
 				if (GameDataSingleton.GetInstance.BestScore < 75 && 
 				    GameDataSingleton.GetInstance.LastScore >= 75) {
-						Bridge.UnlockAchievement (AppData.GetInstance.iosAchievements [achievementIndex++]);
+						Bridge.UnlockAchievement (AppData.GetInstance.iosAchievements [2]);
 				}
 
 				if (GameDataSingleton.GetInstance.BestScore < 100 && 
 				    GameDataSingleton.GetInstance.LastScore >= 100) {
-						Bridge.UnlockAchievement (AppData.GetInstance.iosAchievements [achievementIndex++]);
+						Bridge.UnlockAchievement (AppData.GetInstance.iosAchievements [3]);
 				}
 
 				if (GameDataSingleton.GetInstance.BestScore < 150 && 
 				    GameDataSingleton.GetInstance.LastScore >= 150) {
-						Bridge.UnlockAchievement (AppData.GetInstance.iosAchievements [achievementIndex++]);
+						Bridge.UnlockAchievement (AppData.GetInstance.iosAchievements [4]);
 				}
 
 				if (GameDataSingleton.GetInstance.BestScore < 500 && 
 				    GameDataSingleton.GetInstance.LastScore >= 500) {
-						Bridge.UnlockAchievement (AppData.GetInstance.iosAchievements [achievementIndex++]);
+						Bridge.UnlockAchievement (AppData.GetInstance.iosAchievements [5]);
 				}
 				if (GameDataSingleton.GetInstance.BestScore < 1000 &&
 				    GameDataSingleton.GetInstance.LastScore >= 1000) {
-						Bridge.UnlockAchievement (AppData.GetInstance.iosAchievements [achievementIndex++]);
+						Bridge.UnlockAchievement (AppData.GetInstance.iosAchievements [6]);
 				}
 		}
 

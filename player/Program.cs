@@ -2,7 +2,8 @@ using System;
 
 /// <summary>
 /// The game from a console: builds the scenes, then reads commands, one a line, until "quit", the
-/// game quits or the input ends. The progress is kept in player.prefs (or --prefs PATH).
+/// game quits or the input ends (which quits the app). The progress is kept in player.prefs (or
+/// --prefs PATH).
 /// </summary>
 public static class Program
 {
@@ -31,6 +32,9 @@ public static class Program
 				Console.WriteLine("> " + line.Trim());
 			runner.Do(line);
 		}
+		// The end of the input closes the app as a person would: the game saves on quitting.
+		if (!runner.Quit)
+			runner.Do("quit");
 		return 0;
 	}
 }

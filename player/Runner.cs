@@ -244,6 +244,9 @@ public class Runner
 			}
 			if (g.GetComponent<UIScrollView>() != null)
 				s.AppendLine("scroll " + g.name + " (drag " + g.name + " DX)");
+			TextMesh mesh = g.GetComponent<TextMesh>();
+			if (mesh != null && mesh.text.Length > 0 && mesh.color.a > 0f && (g.transform.parent == null || g.transform.parent.GetComponent<TextMesh>() == null))
+				s.AppendLine("text " + g.name + ": " + mesh.text);
 			CarouselPanelView promotion = g.GetComponent<CarouselPanelView>();
 			if (promotion != null && promotion.title != null)
 				s.AppendLine("promotion " + g.name + ": " + promotion.title);

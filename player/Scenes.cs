@@ -113,7 +113,7 @@ public static class Scenes
 		Label(menu, "Version", "").gameObject.AddComponent<GUIBuildVersion>();
 
 		GameObject gameplay = Obj("GamePlay", views.transform);
-		CharactersManager characters = BuildGameplay(gameplay, bc, giftFork, buyFork, worldCamera, background);
+		CharactersManager characters = BuildGameplay(gameplay, giftFork, buyFork, worldCamera, background);
 
 		// Shop.
 		ShopView shop = View<ShopView>(Obj("Shop", views.transform), VN.shop, VN.mainmenu);
@@ -244,7 +244,7 @@ public static class Scenes
 
 	// The gameplay view: the level logic on the view itself (CoreLogic first, so it wakes before
 	// GamePlayView's first OnEnable), the HUD, the four controls and the world of a round.
-	static CharactersManager BuildGameplay(GameObject view, ButtonsController bc, ViewForkOption gift, ViewForkOption buy, Camera worldCamera, GradientBackground background)
+	static CharactersManager BuildGameplay(GameObject view, ViewForkOption gift, ViewForkOption buy, Camera worldCamera, GradientBackground background)
 	{
 		CoreLogic logic = view.AddComponent<CoreLogic>();
 		logic.timeToStartPlaying = 1f;
@@ -260,6 +260,7 @@ public static class Scenes
 
 		GameObject hud = Obj("HUD", view.transform);
 		UIPanel hudPanel = hud.AddComponent<UIPanel>();
+		hudPanel.alpha = 0f;  // faded in by GameManager when a round starts, out when it ends
 		UILabel scoreText = Label(hud, "Score", "0");
 		UILabel coinText = Label(hud, "Coins", "0");
 		UI2DSprite timeBar = Sprite2D(hud, "TimeBar");
@@ -282,7 +283,7 @@ public static class Scenes
 		GameManager game = world.AddComponent<GameManager>();
 		ScenarioManager scenarios = world.AddComponent<ScenarioManager>();
 		CharactersManager characters = world.AddComponent<CharactersManager>();
-		world.AddComponent<RecordScoreController>().minScoreToRecord = 10;
+		world.AddComponent<RecordScoreController>().minScoreToRecord = 1;
 		characters.playerMat = Mat("Player");
 		characters.playerReflectMat = Mat("Player Reflection");
 		characters.characters = new Texture2D[12];

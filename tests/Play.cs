@@ -49,6 +49,7 @@ public class Play
 		foreach (string command in commands)
 			printed += Game.Do(command);
 		Assert.DoesNotContain("error:", printed);
+		Assert.DoesNotContain("[exception]", printed);
 		return printed;
 	}
 

@@ -105,7 +105,7 @@ namespace UnityEngine
 				return Serializable(t.GetElementType(), 1);
 			if (depth == 0 && IsList(t))
 				return Serializable(t.GetGenericArguments()[0], 1);
-			return !t.IsAbstract && !t.IsGenericType && !t.IsArray && t.IsDefined(typeof(SerializableAttribute), false);
+			return !t.IsAbstract && !t.IsGenericType && !t.IsArray && !typeof(Delegate).IsAssignableFrom(t) && t.IsDefined(typeof(SerializableAttribute), false);
 		}
 
 		// The script's own kept fields, base classes included (the engine's base classes hold none).

@@ -14,7 +14,7 @@ namespace UnityEngine
 	{
 		internal List<KeyValuePair<CameraEvent, CommandBuffer>> buffers = new List<KeyValuePair<CameraEvent, CommandBuffer>>();
 
-		public bool orthographic { get; set; } = true;
+		public bool orthographic { get; set; }
 		public float orthographicSize { get; set; } = 5f;
 		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 

@@ -34,7 +34,7 @@ public class PlayerController : MonoBehaviour {
           int lastTileType;
           int tileType;
           AudioClip sound;
-          if(gameManager.CanMove(direction,out lastTileType,out tileType,out sound) && gameManager.managerIsStarted)
+          if(gameManager.managerIsStarted && gameManager.CanMove(direction,out lastTileType,out tileType,out sound))
                StartCoroutine(CubeRotation(direction,lastTileType,tileType,sound));
           else
                inCoroutine = false;

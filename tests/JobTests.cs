@@ -415,6 +415,7 @@ public class JobTests
 		Assert.Equal(new Vector3(cube.x, 0.14f, cube.z), shadow);
 		Assert.Equal(cube.y - 1, UnityEngine.Object.FindObjectOfType<ReflectCube>().transform.localPosition.y, 3);
 		Assert.True(UnityEngine.Object.FindObjectOfType<GridHexaGenerator>().GetComponent<MeshFilter>().mesh.vertices.Length > 0);
+		Assert.NotNull(Play.Field<UnityEngine.Rendering.CommandBuffer>(UnityEngine.Object.FindObjectOfType<ReflectEffectManager>(), "commandBuffer"));
 	}
 
 	[Fact]
@@ -444,6 +445,57 @@ public class JobTests
 		new Play(play.Prefs);
 		Assert.Equal(0, Data.TotalGems);
 		Assert.Equal(0, Data.HaveCharacter11);
+	}
+
+	[Fact]
+	public void LibraryCalls_ExtensionsSurrogateVersionsCameraRectAndEnvelopes()
+	{
+		Play play = Play.Returning(1);
+		GameObject root = new GameObject("Root");
+		GameObject child = new GameObject("Child");
+		child.transform.parent = root.transform;
+		child.transform.localPosition = Vector3.one;
+		UILabel label = child.AddComponent<UILabel>();
+		child.transform.ResetTransform();
+		Assert.Equal(Vector3.zero, child.transform.localPosition);
+		Assert.Same(label, root.GetAllItems<UILabel, UILabel>());
+
+		UIRectExtensions.AnchorExtensions.SetAnchorPosition(label, new Vector2(40f, -20f));
+		Assert.Equal(new Vector2(40f, -20f), UIRectExtensions.AnchorExtensions.GetAnchorPosition(label));
+
+		Texture2D texture = new Texture2D(8, 4);
+		texture.name = "icon.png";
+		System.Runtime.Serialization.SerializationInfo info = new System.Runtime.Serialization.SerializationInfo(typeof(Texture2D), new System.Runtime.Serialization.FormatterConverter());
+		Texture2DSerializationSurrogate surrogate = new Texture2DSerializationSurrogate();
+		surrogate.GetObjectData(texture, info, new System.Runtime.Serialization.StreamingContext());
+		Texture2D back = (Texture2D)surrogate.SetObjectData(null, info, new System.Runtime.Serialization.StreamingContext(), null);
+		Assert.Equal(8, back.width);
+
+		BuildVersionControl versions = ScriptableObject.CreateInstance<BuildVersionControl>();
+		versions.OnNewAndroidBuild("1.7");
+		versions.OnNewAndroidBuild("1.7");
+		Assert.Equal(2, versions.DevelopmentVersion);
+		versions.OnNewAndroidBuild("1.8");
+		Assert.Equal(1, versions.DevelopmentVersion);
+
+		GamePlayScreen.GetInstance.ChangeCameraRect(new Rect(0, 0, 750, 667));
+		Assert.Equal(0.5f, GamePlayScreen.GetGameplayCamera().rect.y, 3);
+		GamePlayScreen.GetInstance.ChangeCameraRect(new Rect(0, 0, 0, 0));
+		Assert.Equal(0f, Camera.main.rect.y);
+
+		play.Do("wait 1");
+		UITexture image = UnityEngine.Object.FindObjectOfType<EnvelopContentSize>().GetComponent<UITexture>();
+		Assert.Equal(image.mainTexture.width / (float)image.mainTexture.height, image.aspectRatio, 3);
+		Assert.Equal(UnityEngine.UI.AspectRatioFitter.AspectMode.EnvelopeParent, UnityEngine.Object.FindObjectOfType<EnvelopContentSizeUnityUI>().fitter.aspectMode);
+
+		play.Do("click Shop", "drag Characters -600");
+		Transform list = play.Game.Find("Characters").transform;
+		Vector3 dragged = list.localPosition;
+		list.GetComponent<GUIScrollView>().Reset();
+		Assert.NotEqual(dragged, list.localPosition);
+		play.Do("click Back");
+		Assert.Equal(Application.version, play.Label("Version"));
+		Assert.True(UICamera.list.TrueForAll(c => c.useMouse && c.useTouch));
 	}
 }
 

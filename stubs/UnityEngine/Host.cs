@@ -147,6 +147,13 @@ namespace UnityEngine.Hosting
 				if (b.on && b.started)
 					Call(b, "Update");
 			Resume(false);
+			// Rendering: a visible renderer tells its object's behaviours it is about to be drawn.
+			foreach (MonoBehaviour b in all)
+			{
+				Renderer r = b.on ? b.GetComponent<Renderer>() : null;
+				if (r != null && r.enabled)
+					Call(b, "OnWillRenderObject");
+			}
 			animators.RemoveAll(a => a.destroyed);
 			foreach (Animator a in animators.ToArray())
 				a.Advance();

@@ -1,6 +1,5 @@
 // Stand-in for Unity's UI pieces the game touches: RawImage and AspectRatioFitter
-// (UnityEngine.UI), EventSystem (UnityEngine.EventSystems), and the UnityEngine.Analytics
-// namespace, which a script names without using.
+// (UnityEngine.UI) and EventSystem (UnityEngine.EventSystems).
 namespace UnityEngine.UI
 {
 	public class RawImage : MonoBehaviour
@@ -35,9 +34,4 @@ namespace UnityEngine.EventSystems
 
 		public bool IsPointerOverGameObject(int pointerId) { return false; }
 	}
-}
-
-namespace UnityEngine.Analytics
-{
-	public static class Analytics { }
 }

@@ -180,6 +180,8 @@ public class JobTests
 		Assert.Equal(60, Data.TotalGems);
 		play.Do("click Select");
 		Assert.Equal(1, Data.SelectedCharacter);
+		CharactersManager characters = Play.Any<CharactersManager>();
+		Assert.Same(characters.characters[1], characters.playerMat.mainTexture);
 		Assert.Contains("HaveCharacter01", File.ReadAllText(play.Prefs));
 	}
 

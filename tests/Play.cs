@@ -85,6 +85,15 @@ public class Play
 		return game;
 	}
 
+	/// <summary>The first component of that type in the scene, on an active object or not.</summary>
+	public static T Any<T>() where T : Component
+	{
+		foreach (GameObject g in UnityEngine.Hosting.Host.SceneObjects())
+			if (g.GetComponent<T>() != null)
+				return g.GetComponent<T>();
+		return null;
+	}
+
 	public static T Field<T>(object o, string name)
 	{
 		return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);

@@ -187,10 +187,7 @@ public class RuleTests
 	{
 		Play play = Play.Returning(1);
 		NoGiftDue();
-		SurpriseBoxView box = null;
-		foreach (GameObject g in UnityEngine.Hosting.Host.SceneObjects())
-			if (g.GetComponent<SurpriseBoxView>() != null)
-				box = g.GetComponent<SurpriseBoxView>();
+		SurpriseBoxView box = Play.Any<SurpriseBoxView>();
 		int[] probabilities = box.probFreeCoins;
 		WithRandom(probabilities[1] + 1, () => ButtonsController.SActiveView(ViewManager.ViewNames.surprisebox));
 		Assert.Equal(box.amountOfFreeCoins[1].ToString(), play.Label("Amount"));

@@ -10,13 +10,11 @@ namespace AlleTro
 {
 	public class AchievementInfo
 	{
-		public string id;
 	}
 
 	public static class Bridge
 	{
 		static HashSet<string> purchasedProducts = new HashSet<string> ();
-		static List<string> achievements = new List<string> ();
 
 		public static event Action<string, string, string, bool> OnTransactionComplete;
 		public static event Action<bool> OnRestoreComplete;
@@ -155,24 +153,20 @@ namespace AlleTro
 			Host.Print ("[achievement] " + achievementId);
 		}
 
+		// The game reads nothing of the loaded achievements.
 		public static void ResetAchievements ()
 		{
-			achievements.Clear ();
 		}
 
 		public static void RegisterAchievement (string achievementId)
 		{
-			achievements.Add (achievementId);
 		}
 
 		public static void LoadAchievements ()
 		{
 			Host.Later (delegate {
-				List<AchievementInfo> loaded = new List<AchievementInfo> ();
-				foreach (string id in achievements)
-					loaded.Add (new AchievementInfo { id = id });
 				if (OnAchievementsLoaded != null)
-					OnAchievementsLoaded (loaded);
+					OnAchievementsLoaded (new List<AchievementInfo> ());
 			});
 		}
 

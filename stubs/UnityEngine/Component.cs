@@ -1,6 +1,5 @@
 // Stand-in for Unity's Component, Behaviour and MonoBehaviour: the way from a component to its
 // object, enabled state, coroutines and Invoke.
-using System;
 using System.Collections;
 using UnityEngine.Hosting;
 
@@ -11,24 +10,14 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
-		public bool CompareTag(string t) { return gameObject.tag == t; }
+		public string tag { get { return gameObject.tag; } }
 
 		// Called once the component is on its object.
 		internal virtual void Added() { }
 
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-		public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentInChildren<T>(includeInactive); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			gameObject.SendMessage(methodName, value, options);
-		}
-
-		public void SendMessage(string methodName, SendMessageOptions options) { gameObject.SendMessage(methodName, null, options); }
+		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
+		public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
 	}
 
 	public class Behaviour : Component
@@ -48,8 +37,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isActiveAndEnabled { get { return on; } }
-
 		// Awake, OnEnable or OnDisable for this component.
 		internal virtual void Message(string name) { }
 	}
@@ -63,21 +50,21 @@ namespace UnityEngine
 		// Runs to its first yield at once; nothing on an inactive object.
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			return Run(routine, null);
+			return Run(routine);
 		}
 
-		public Coroutine StartCoroutine(string methodName, object value = null)
+		public Coroutine StartCoroutine(string methodName)
 		{
 			if (destroyed || !gameObject.activeInHierarchy)
 				return null;
-			return Run(Host.Call(this, methodName, value, value != null) as IEnumerator, methodName);
+			return Run(Host.Call(this, methodName) as IEnumerator);
 		}
 
-		Coroutine Run(IEnumerator routine, string methodName)
+		Coroutine Run(IEnumerator routine)
 		{
 			if (routine == null || destroyed || !gameObject.activeInHierarchy)
 				return null;
-			Coroutine co = new Coroutine { owner = this, routine = routine, methodName = methodName };
+			Coroutine co = new Coroutine { owner = this, routine = routine };
 			Host.coroutines.Add(co);
 			Host.Advance(co);
 			return co;
@@ -85,7 +72,6 @@ namespace UnityEngine
 
 		public void StopCoroutine(IEnumerator routine) { Host.StopCoroutines(this, co => co.routine == routine); }
 		public void StopCoroutine(Coroutine routine) { Host.StopCoroutines(this, co => co == routine); }
-		public void StopCoroutine(string methodName) { Host.StopCoroutines(this, co => co.methodName == methodName); }
 		public void StopAllCoroutines() { Host.StopCoroutines(this, null); }
 
 		public void Invoke(string methodName, float time) { Host.InvokeLater(this, methodName, time); }
@@ -97,7 +83,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
-		internal string methodName;
 		internal bool done;
 		internal object wait;
 		internal int waitFrame;

@@ -6,16 +6,8 @@ namespace UnityEngine
 	[Serializable]
 	public struct Keyframe
 	{
-		public float time, value, inTangent, outTangent;
-		public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
-
-		public Keyframe(float time, float value, float inTangent, float outTangent)
-		{
-			this.time = time;
-			this.value = value;
-			this.inTangent = inTangent;
-			this.outTangent = outTangent;
-		}
+		public float time, value;
+		public Keyframe(float time, float value) { this.time = time; this.value = value; }
 	}
 
 	[Serializable]
@@ -24,15 +16,10 @@ namespace UnityEngine
 		[SerializeField] Keyframe[] curveKeys;
 
 		public AnimationCurve() : this(new Keyframe[0]) { }
-		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+		public AnimationCurve(params Keyframe[] keys) { curveKeys = (Keyframe[])keys.Clone(); Array.Sort(curveKeys, (a, b) => a.time.CompareTo(b.time)); }
 
-		public Keyframe[] keys
-		{
-			get { return (Keyframe[])curveKeys.Clone(); }
-			set { curveKeys = (Keyframe[])value.Clone(); Array.Sort(curveKeys, (a, b) => a.time.CompareTo(b.time)); }
-		}
-
-		// Hermite between the keys with their tangents; the end values outside them.
+		// Hermite between the keys with flat tangents, as keys of a time and a value have; the end
+		// values outside them.
 		public float Evaluate(float t)
 		{
 			Keyframe[] k = curveKeys;
@@ -47,19 +34,7 @@ namespace UnityEngine
 				i++;
 			Keyframe a = k[i - 1], b = k[i];
 			float dt = b.time - a.time, u = (t - a.time) / dt, u2 = u * u, u3 = u2 * u;
-			return (2 * u3 - 3 * u2 + 1) * a.value + (u3 - 2 * u2 + u) * a.outTangent * dt
-				+ (-2 * u3 + 3 * u2) * b.value + (u3 - u2) * b.inTangent * dt;
-		}
-
-		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-		{
-			float slope = (valueEnd - valueStart) / (timeEnd - timeStart);
-			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, slope), new Keyframe(timeEnd, valueEnd, slope, 0f));
-		}
-
-		public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-		{
-			return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
+			return (2 * u3 - 3 * u2 + 1) * a.value + (-2 * u3 + 3 * u2) * b.value;
 		}
 	}
 
@@ -74,8 +49,7 @@ namespace UnityEngine
 	[Serializable]
 	public struct GradientAlphaKey
 	{
-		public float alpha, time;
-		public GradientAlphaKey(float alpha, float time) { this.alpha = alpha; this.time = time; }
+		public GradientAlphaKey(float alpha, float time) { }
 	}
 
 	// A new gradient is white from end to end.
@@ -83,12 +57,10 @@ namespace UnityEngine
 	public class Gradient
 	{
 		public GradientColorKey[] colorKeys = { new GradientColorKey(Color.white, 0f), new GradientColorKey(Color.white, 1f) };
-		public GradientAlphaKey[] alphaKeys = { new GradientAlphaKey(1f, 0f), new GradientAlphaKey(1f, 1f) };
 
 		public void SetKeys(GradientColorKey[] colorKeys, GradientAlphaKey[] alphaKeys)
 		{
 			this.colorKeys = colorKeys;
-			this.alphaKeys = alphaKeys;
 		}
 	}
 }

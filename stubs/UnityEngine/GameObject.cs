@@ -14,8 +14,6 @@ namespace UnityEngine
 		internal bool activeSelfValue = true, asset, keep, dying;
 		static List<Type> adding = new List<Type>();
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name) : this(name, false)
 		{
 			Host.roots.Add(this);
@@ -31,9 +29,7 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get; private set; }
-		public GameObject gameObject { get { return this; } }
 		public string tag { get; set; }
-		public bool CompareTag(string t) { return tag == t; }
 
 		public bool activeSelf
 		{
@@ -71,9 +67,8 @@ namespace UnityEngine
 			try
 			{
 				foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-					foreach (Type needed in new Type[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-						if (needed != null && GetComponent(needed) == null && !adding.Contains(needed))
-							AddComponent(needed);
+					if (GetComponent(r.m_Type0) == null && !adding.Contains(r.m_Type0))
+						AddComponent(r.m_Type0);
 			}
 			finally { adding.Remove(type); }
 			Component c = (Component)Activator.CreateInstance(type, true);
@@ -106,37 +101,37 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		// Depth first, this object first; inactive objects only when asked for.
-		public T GetComponentInChildren<T>(bool includeInactive = false)
+		// Depth first, this object first; active objects only.
+		public T GetComponentInChildren<T>()
 		{
-			if (!includeInactive && !activeInHierarchy)
+			if (!activeInHierarchy)
 				return default(T);
 			T found = GetComponent<T>();
 			if (found != null)
 				return found;
 			foreach (Transform child in transform.children)
 			{
-				found = child.gameObject.GetComponentInChildren<T>(includeInactive);
+				found = child.gameObject.GetComponentInChildren<T>();
 				if (found != null)
 					return found;
 			}
 			return default(T);
 		}
 
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+		public T[] GetComponentsInChildren<T>()
 		{
 			List<T> list = new List<T>();
-			AddInChildren(list, includeInactive);
+			AddInChildren(list);
 			return list.ToArray();
 		}
 
-		void AddInChildren<T>(List<T> list, bool includeInactive)
+		void AddInChildren<T>(List<T> list)
 		{
-			if (!includeInactive && !activeInHierarchy)
+			if (!activeInHierarchy)
 				return;
 			list.AddRange(GetComponents<T>());
 			foreach (Transform child in transform.children)
-				child.gameObject.AddInChildren(list, includeInactive);
+				child.gameObject.AddInChildren(list);
 		}
 
 		// Calls the method on every behaviour of this object that has it, enabled or not; an

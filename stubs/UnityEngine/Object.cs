@@ -24,7 +24,6 @@ namespace UnityEngine
 
 		public int GetInstanceID() { return id; }
 
-		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 		public override bool Equals(object other) { return ReferenceEquals(this, other); }
 		public override int GetHashCode() { return id; }
 
@@ -52,7 +51,6 @@ namespace UnityEngine
 				g.transform.root.gameObject.keep = true;
 		}
 
-		public static Object Instantiate(Object original) { return Serializer.Clone(original, null, null); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Serializer.Clone(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Serializer.Clone(original, position, rotation); }
 

@@ -1,19 +1,18 @@
 // Stand-in for Unity's cameras and drawn things: Camera, renderers, Material, Shader, textures,
-// Sprite, Mesh, TextMesh, ParticleSystem and CommandBuffer. Nothing is drawn; they hold their state.
+// Sprite, Mesh, TextMesh, ParticleSystem and CommandBuffer. Nothing is drawn; they hold only the
+// state that is read back.
 using System.Collections.Generic;
 using UnityEngine.Hosting;
 using UnityEngine.Rendering;
 
 namespace UnityEngine
 {
-	public enum FilterMode { Point, Bilinear, Trilinear }
-	public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, RGB565 = 4 }
-	public enum MeshTopology { Triangles = 0, Quads = 2, Lines = 3, LineStrip = 4, Points = 5 }
+	public enum FilterMode { Bilinear = 1 }
+	public enum RenderTextureFormat { RGB565 = 4 }
+	public enum MeshTopology { Lines = 3 }
 
 	public sealed class Camera : Behaviour
 	{
-		internal List<KeyValuePair<CameraEvent, CommandBuffer>> buffers = new List<KeyValuePair<CameraEvent, CommandBuffer>>();
-
 		public bool orthographic { get; set; }
 		public float orthographicSize { get; set; } = 5f;
 		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
@@ -48,9 +47,9 @@ namespace UnityEngine
 			return new Ray(transform.position + transform.rotation * p, transform.forward);
 		}
 
-		public void AddCommandBuffer(CameraEvent evt, CommandBuffer buffer) { buffers.Add(new KeyValuePair<CameraEvent, CommandBuffer>(evt, buffer)); }
-		public void RemoveCommandBuffer(CameraEvent evt, CommandBuffer buffer) { buffers.RemoveAll(b => b.Key == evt && b.Value == buffer); }
-		public void RemoveAllCommandBuffers() { buffers.Clear(); }
+		public void AddCommandBuffer(CameraEvent evt, CommandBuffer buffer) { }
+		public void RemoveCommandBuffer(CameraEvent evt, CommandBuffer buffer) { }
+		public void RemoveAllCommandBuffers() { }
 	}
 
 	public class Renderer : Component
@@ -66,7 +65,6 @@ namespace UnityEngine
 					sharedMaterial = new Material((Shader)null);
 				return sharedMaterial;
 			}
-			set { sharedMaterial = value; }
 		}
 	}
 
@@ -100,14 +98,11 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		Dictionary<string, object> values = new Dictionary<string, object>();
+		public Material(Shader shader) { }
 
-		public Material(Shader shader) { this.shader = shader; }
-
-		public Shader shader { get; set; }
 		public Texture mainTexture { get; set; }
-		public void SetFloat(string name, float value) { values[name] = value; }
-		public void SetMatrix(string name, Matrix4x4 value) { values[name] = value; }
+		public void SetFloat(string name, float value) { }
+		public void SetMatrix(string name, Matrix4x4 value) { }
 	}
 
 	public class Texture : Object
@@ -147,21 +142,16 @@ namespace UnityEngine
 
 	public class Sprite : Object
 	{
-		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
-
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
 		{
-			return new Sprite { texture = texture, rect = rect };
+			return new Sprite();
 		}
 	}
 
 	public class Mesh : Object
 	{
-		Dictionary<int, int[]> indices = new Dictionary<int, int[]>();
-
 		public Vector3[] vertices { get; set; }
-		public void SetIndices(int[] indices, MeshTopology topology, int submesh) { this.indices[submesh] = indices; }
+		public void SetIndices(int[] indices, MeshTopology topology, int submesh) { }
 		public void Optimize() { }
 	}
 
@@ -174,9 +164,8 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop(bool withChildren = true) { isPlaying = false; }
+		public void Play() { }
+		public void Stop(bool withChildren = true) { }
 	}
 }
 
@@ -184,17 +173,15 @@ namespace UnityEngine.Rendering
 {
 	public enum CameraEvent { AfterForwardOpaque = 4 }
 
-	// Records its commands; nothing runs them.
+	// Nothing runs its commands, so none are kept.
 	public class CommandBuffer
 	{
-		List<string> commands = new List<string>();
-
-		public void Clear() { commands.Clear(); }
-		public void SetGlobalMatrix(int nameID, Matrix4x4 value) { commands.Add("SetGlobalMatrix " + nameID); }
-		public void GetTemporaryRT(int nameID, int width, int height, int depthBuffer, FilterMode filter, RenderTextureFormat format) { commands.Add("GetTemporaryRT " + nameID); }
-		public void SetRenderTarget(int nameID) { commands.Add("SetRenderTarget " + nameID); }
-		public void ClearRenderTarget(bool clearDepth, bool clearColor, Color backgroundColor) { commands.Add("ClearRenderTarget"); }
-		public void DrawRenderer(Renderer renderer, Material material) { commands.Add("DrawRenderer " + renderer.name); }
-		public void ReleaseTemporaryRT(int nameID) { commands.Add("ReleaseTemporaryRT " + nameID); }
+		public void Clear() { }
+		public void SetGlobalMatrix(int nameID, Matrix4x4 value) { }
+		public void GetTemporaryRT(int nameID, int width, int height, int depthBuffer, FilterMode filter, RenderTextureFormat format) { }
+		public void SetRenderTarget(int nameID) { }
+		public void ClearRenderTarget(bool clearDepth, bool clearColor, Color backgroundColor) { }
+		public void DrawRenderer(Renderer renderer, Material material) { }
+		public void ReleaseTemporaryRT(int nameID) { }
 	}
 }

@@ -19,19 +19,15 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
+		Escape = 27, Space = 32,
 		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
 		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
 		UpArrow = 273, DownArrow, RightArrow, LeftArrow, Mouse0 = 323
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
 	public struct Touch
 	{
 		public int fingerId;
-		public Vector2 position, deltaPosition;
-		public TouchPhase phase;
 	}
 
 	// What the host fed in before this frame; mouse button 0 is KeyCode.Mouse0.
@@ -78,7 +74,6 @@ namespace UnityEngine
 		public static bool GetMouseButtonUp(int button) { return button == 0 && GetKeyUp(KeyCode.Mouse0); }
 		public static Vector3 mousePosition { get { return mouse; } }
 		public static Touch[] touches { get { return (Touch[])current.Clone(); } }
-		public static int touchCount { get { return current.Length; } }
 	}
 
 	public static class Screen
@@ -88,7 +83,7 @@ namespace UnityEngine
 	}
 
 	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork = 2 }
 
 	// The game runs as its Android player, on a network.
 	public static class Application
@@ -166,9 +161,9 @@ namespace UnityEngine
 			return Values.TryGetValue(key, out v) && v is T ? (T)v : defaultValue;
 		}
 
-		public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
-		public static float GetFloat(string key, float defaultValue = 0f) { return Get(key, defaultValue); }
-		public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
+		public static int GetInt(string key) { return Get(key, 0); }
+		public static float GetFloat(string key) { return Get(key, 0f); }
+		public static string GetString(string key) { return Get(key, ""); }
 		public static void SetInt(string key, int value) { Values[key] = value; }
 		public static void SetFloat(string key, float value) { Values[key] = value; }
 		public static void SetString(string key, string value) { Values[key] = value ?? ""; }

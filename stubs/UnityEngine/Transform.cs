@@ -41,13 +41,11 @@ namespace UnityEngine
 		public Transform parent
 		{
 			get { return parentT; }
-			set { SetParent(value, true); }
+			set { SetParent(value); }
 		}
 
-		public void SetParent(Transform p) { SetParent(p, true); }
-
-		// With worldPositionStays the object keeps its place, turn and size in the world.
-		public void SetParent(Transform p, bool worldPositionStays)
+		// The object keeps its place, turn and size in the world.
+		void SetParent(Transform p)
 		{
 			if (ReferenceEquals(p, parentT))
 				return;
@@ -62,12 +60,9 @@ namespace UnityEngine
 				p.children.Add(this);
 			else
 				Host.roots.Add(gameObject);
-			if (worldPositionStays)
-			{
-				position = pos;
-				rotation = rot;
-				localScale = p == null ? scale : Divide(scale, p.lossyScale);
-			}
+			position = pos;
+			rotation = rot;
+			localScale = p == null ? scale : Divide(scale, p.lossyScale);
 			Host.Refresh(gameObject);
 		}
 
@@ -121,10 +116,7 @@ namespace UnityEngine
 
 		public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
 		{
-			if (relativeTo == Space.Self)
-				lr = lr * Quaternion.Euler(eulers);
-			else
-				rotation = Quaternion.Euler(eulers) * rotation;
+			lr = lr * Quaternion.Euler(eulers);
 		}
 
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
@@ -134,9 +126,9 @@ namespace UnityEngine
 			rotation = q * rotation;
 		}
 
-		public void Translate(Vector3 translation, Space relativeTo = Space.Self)
+		public void Translate(Vector3 translation)
 		{
-			position = position + (relativeTo == Space.Self ? rotation * translation : translation);
+			position = position + rotation * translation;
 		}
 
 		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }

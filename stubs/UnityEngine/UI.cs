@@ -10,7 +10,7 @@ namespace UnityEngine.UI
 
 	public class AspectRatioFitter : MonoBehaviour
 	{
-		public enum AspectMode { None, WidthControlsHeight, HeightControlsWidth, FitInParent, EnvelopeParent }
+		public enum AspectMode { None, EnvelopeParent = 4 }
 
 		public AspectMode aspectMode { get; set; }
 		public float aspectRatio { get; set; } = 1f;

@@ -9,15 +9,6 @@ public class EventDelegate
 	public class Parameter
 	{
 		public object value;
-
-		public Parameter ()
-		{
-		}
-
-		public Parameter (object value)
-		{
-			this.value = value;
-		}
 	}
 
 	MonoBehaviour target;

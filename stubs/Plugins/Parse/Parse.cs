@@ -85,7 +85,7 @@ namespace Parse
 		{
 			string path = Path.Combine (AppContext.BaseDirectory, "Plugins", "Parse", "ParseRows.json");
 			List<T> found = new List<T> ();
-			using (JsonDocument doc = JsonDocument.Parse (File.ReadAllText (path))) {
+			using (JsonDocument doc = JsonDocument.Parse (File.ReadAllText (path), new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip })) {
 				JsonElement rows;
 				if (doc.RootElement.TryGetProperty (className, out rows))
 					foreach (JsonElement row in rows.EnumerateArray ())

@@ -73,7 +73,7 @@ public static class Scenes
 		GameObject views = Obj("Views", root.transform);
 		viewManager.rootFolder = views;
 
-		// Warm-up views: the tutorial only until a game is played, the title on every launch.
+		// Warm-up views, shown until a game is played.
 		WarmUpView tutorial = View<WarmUpView>(Obj("WarmUp Tutorial", views.transform), VN.warmup, VN.warmup);
 		tutorial.onlyFirstTime = true;
 		Label(tutorial, "Tutorial Title", "HOW TO PLAY");
@@ -81,6 +81,7 @@ public static class Scenes
 		Label(tutorial, "Tutorial Tap", "Tap to continue");
 		ViewInput(tutorial, false, false, VN.warmup);
 		WarmUpView title = View<WarmUpView>(Obj("WarmUp Title", views.transform), VN.warmup, VN.mainmenu);
+		title.onlyFirstTime = true;
 		Label(title, "Title", "ROLL THE CUBE");
 		Label(title, "Title Tap", "Tap to start");
 		ViewInput(title, false, false, VN.mainmenu);

@@ -42,7 +42,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void WarmUp_ShownInOrderThenMenu_TutorialSkippedOnceAGameWasPlayed()
+	public void WarmUp_ShownInOrderThenMenu_SkippedOnceAGameWasPlayed()
 	{
 		Play first = new Play();
 		Assert.Contains("HOW TO PLAY", first.Show());
@@ -54,10 +54,8 @@ public class JobTests
 		Data.TotalGamesPlayed = 1;
 		Data.SaveData();
 		Play again = new Play(first.Prefs);
-		Assert.DoesNotContain("HOW TO PLAY", again.Show());
-		Assert.Contains("ROLL THE CUBE", again.Show());
-		again.Do("tap");
 		Assert.Equal("mainmenu", again.View);
+		Assert.DoesNotContain("HOW TO PLAY", again.Show());
 	}
 
 	[Fact]
@@ -129,8 +127,7 @@ public class JobTests
 	public void ScoreScreen_BestNewBestAchievementAndDoubleCoins()
 	{
 		Play play = Play.Returning(1);
-		Data.FreeGiftIndex = 1;
-		Data.LastFreeGiftTime = DateTime.Now.Ticks.ToString();
+		Play.NoGiftDue();
 		play.StartRound();
 		string printed = play.Do("wait 26");
 		Assert.Equal("score", play.View);
@@ -232,8 +229,7 @@ public class JobTests
 	public void BuyCharacterBanner_WhenCoinsCoverThePriceAfterTwoGames()
 	{
 		Play play = Play.Returning(2);
-		Data.FreeGiftIndex = 1;
-		Data.LastFreeGiftTime = DateTime.Now.Ticks.ToString();
+		Play.NoGiftDue();
 		Data.TotalCurrency = 100;
 		play.StartRound();
 		play.Do("wait 26");
@@ -246,8 +242,7 @@ public class JobTests
 	public void RateUsBanner_RateLaterNever()
 	{
 		Play play = Play.Returning(4);
-		Data.FreeGiftIndex = 1;
-		Data.LastFreeGiftTime = DateTime.Now.Ticks.ToString();
+		Play.NoGiftDue();
 		play.StartRound();
 		play.Do("wait 26");
 		Assert.Contains("button Rate (enabled)", play.Show());
@@ -383,8 +378,7 @@ public class JobTests
 	public void TestKeys_WinDiePauseResumeAndStateLabel()
 	{
 		Play play = Play.Returning(1);
-		Data.FreeGiftIndex = 1;
-		Data.LastFreeGiftTime = DateTime.Now.Ticks.ToString();
+		Play.NoGiftDue();
 		play.StartRound();
 		Assert.Equal("State: playing", play.Label("State"));
 		play.Do("key Alpha3");

@@ -37,6 +37,13 @@ public class Play
 		return new Play(first.Prefs).ToMenu();
 	}
 
+	/// <summary>The first gift given and the next not due yet: no gift banner after a round.</summary>
+	public static void NoGiftDue()
+	{
+		Data.FreeGiftIndex = 1;
+		Data.LastFreeGiftTime = DateTime.Now.Ticks.ToString();
+	}
+
 	public static GameDataSingleton Data
 	{
 		get { return GameDataSingleton.GetInstance; }

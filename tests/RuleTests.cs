@@ -36,12 +36,6 @@ public class RuleTests
 		rng.SetValue(null, real);
 	}
 
-	static void NoGiftDue()
-	{
-		Data.FreeGiftIndex = 1;
-		Data.LastFreeGiftTime = DateTime.Now.Ticks.ToString();
-	}
-
 	[Fact]
 	public void ViewManager_LastViewGoesBackAndForthCompatibleViewsStayOn()
 	{
@@ -60,7 +54,7 @@ public class RuleTests
 	public void CoreLogic_ContinueForFreeYesResumesNoLosesAndAGameCountsOnce()
 	{
 		Play play = Play.Returning(1);
-		NoGiftDue();
+		Play.NoGiftDue();
 		play.StartRound();
 		CoreLogic logic = UnityEngine.Object.FindObjectOfType<CoreLogic>();
 		logic.hasContinueForFree = true;
@@ -132,7 +126,7 @@ public class RuleTests
 	public void GameManager_RoundsGoRoundTheScenarios()
 	{
 		Play play = Play.Returning(1);
-		NoGiftDue();
+		Play.NoGiftDue();
 		play.StartRound();
 		ScenarioManager scenarios = UnityEngine.Object.FindObjectOfType<ScenarioManager>();
 		Assert.Equal(0, scenarios.selectedScenario);
@@ -148,7 +142,7 @@ public class RuleTests
 	public void Score_NewRecordPostsHighScoreAndEachThresholdUnlocksItsOwnAchievement()
 	{
 		Play play = Play.Returning(1);
-		NoGiftDue();
+		Play.NoGiftDue();
 		bool record = false;
 		NotificationCenter.defaultCenter.addListener(note => record = true, NotificationTypes.onhighscorereached);
 		Data.BestScore = 2;
@@ -186,7 +180,7 @@ public class RuleTests
 	public void SurpriseBox_CoinPickBetweenAndAtThresholds()
 	{
 		Play play = Play.Returning(1);
-		NoGiftDue();
+		Play.NoGiftDue();
 		SurpriseBoxView box = Play.Any<SurpriseBoxView>();
 		int[] probabilities = box.probFreeCoins;
 		WithRandom(probabilities[1] + 1, () => ButtonsController.SActiveView(ViewManager.ViewNames.surprisebox));

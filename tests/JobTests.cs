@@ -31,10 +31,12 @@ public class JobTests
 		Data.TotalCurrency = 40;
 		Data.TotalGamesPlayed = 1;
 		Data.IsAudioEnabled = 0;
+		Data.IsFirstTimeUserExperience = 0;
 		Data.SaveData();
 
 		Play again = new Play(first.Prefs);
 		Assert.DoesNotContain("Install", again.Started);
+		Assert.Matches(@"(?m)\[analytics\] event LoadScreen / Start / Start\r?$", again.Started);
 		Assert.False(UnityEngine.Object.FindObjectOfType<AudioManager>().sourceMusic.isPlaying);
 		again.ToMenu();
 		Assert.Equal("12", again.Label("BestScore"));
@@ -48,6 +50,7 @@ public class JobTests
 		Assert.Contains("HOW TO PLAY", first.Show());
 		first.Do("tap");
 		Assert.Contains("ROLL THE CUBE", first.Show());
+		Assert.DoesNotContain("HOW TO PLAY", first.Show());
 		first.Do("tap");
 		Assert.Equal("mainmenu", first.View);
 
@@ -73,6 +76,7 @@ public class JobTests
 		play.Do("wait 3");
 		Assert.InRange(int.Parse(play.Label("Score")), 2, 4);
 		Assert.InRange(Play.Field<float>(game, "leftTime"), 16f, 18f);
+		Assert.InRange(play.Game.Find("TimeBar").GetComponent<UI2DSprite>().fillAmount, 0.75f, 0.92f);
 	}
 
 	[Fact]
@@ -84,6 +88,8 @@ public class JobTests
 		play.Do("click left", "wait 0.6");
 		Assert.Equal(start, Play.Field<int>(game, "indexPlayer"));
 
+		int[] board = Play.Field<int[]>(game, "scenarioMatrix");
+		board[start] = 1;
 		string control = Play.PathToGoal(game)[0];
 		play.Do("click " + control);
 		Assert.NotNull(UnityEngine.Object.FindObjectOfType<FootPrintBehave>());
@@ -93,6 +99,16 @@ public class JobTests
 		Vector3 cube = game.player.localPosition;
 		Assert.Equal(Mathf.RoundToInt(cube.x), cube.x);
 		Assert.Equal(Mathf.RoundToInt(cube.z), cube.z);
+
+		int at = Play.Field<int>(game, "indexPlayer");
+		string back = Scenes.Controls[Array.IndexOf(Scenes.Controls, control) ^ 1];
+		board[start] = 0;
+		play.Do("click " + back, "wait 0.6");
+		Assert.Equal(at, Play.Field<int>(game, "indexPlayer"));
+		board[start] = 1;
+		board[at] = 2;
+		play.Do("click " + back, "wait 0.35");
+		Assert.True(game.player.GetComponent<PlayerController>().inCoroutine);
 	}
 
 	[Fact]
@@ -101,26 +117,35 @@ public class JobTests
 		Play play = new Play().ToMenu();
 		GameManager game = play.StartRound();
 		int goal = Play.Field<int>(game, "indexGoal");
-		play.Roll(Play.PathToGoal(game));
+		var path = Play.PathToGoal(game);
+		play.Do("wait 3");
+		play.Roll(path.GetRange(0, path.Count - 1));
+		float left = Play.Field<float>(game, "leftTime");
+		play.Roll(path.GetRange(path.Count - 1, 1));
+		Assert.InRange(Play.Field<float>(game, "leftTime"), left + 1f, left + 2f);
 		Assert.Equal(1, game.currentComboLevel);
 		Assert.NotEqual(goal, Play.Field<int>(game, "indexGoal"));
 		Assert.Contains("COMBO x1", UnityEngine.Object.FindObjectOfType<ComboTextScript>().GetComponent<TextMesh>().text);
 		Assert.Equal("+ 2", UnityEngine.Object.FindObjectOfType<TimeAddScript>().transform.GetChild(1).GetComponent<TextMesh>().text);
 		Assert.True(Play.Field<int>(game, "totalnumberCoinInThisLevel") == game.coinManager.GetComponentsInChildren<CoinController>().Length);
+		play.TakeACoin(game);
+		Assert.Equal("1", play.Label("Coins"));
 	}
 
 	[Fact]
 	public void RoundEnd_CoinsAddedGamesCountedInterstitialThenGiftBanner()
 	{
-		Play play = new Play().ToMenu();
-		play.StartRound();
+		Play play = Play.Returning(3);
+		GameManager game = play.StartRound();
+		play.Roll(Play.PathToGoal(game));
+		play.TakeACoin(game);
 		string printed = play.Do("wait 26");
 		Assert.Contains("[ads] video Die-player", printed);
-		Assert.Equal(1, Data.TotalGamesPlayed);
-		Assert.Equal(20, Data.LastScore);
+		Assert.Equal(4, Data.TotalGamesPlayed);
+		Assert.Equal(1, Data.TotalCurrency);
 		Assert.Equal("beforesurprisebox", play.View);
 		new Play(play.Prefs);
-		Assert.Equal(1, Data.TotalGamesPlayed);
+		Assert.Equal(4, Data.TotalGamesPlayed);
 	}
 
 	[Fact]
@@ -133,12 +158,16 @@ public class JobTests
 		Assert.Equal("score", play.View);
 		Assert.DoesNotContain("[ads] video Die-player", printed);
 		Assert.Equal("BEST 20", play.Label("BestScore"));
+		Assert.Equal("20", play.Label("LastScore"));
 		Assert.Contains("label NewBest", play.Show());
 		Assert.Contains("[achievement] " + AppData.GetInstance.iosAchievements[0], printed);
 
+		Data.TotalGamesPlayed = 4;
+		play.Do("click Home");
+		ButtonsController.SActiveView(ViewManager.ViewNames.score);
+		Assert.DoesNotContain("button DoubleCoins", play.Show());
 		Data.LastGameCurrency = 7;
 		Data.TotalCurrency = 7;
-		Data.TotalGamesPlayed = 4;
 		play.Do("click Home");
 		ButtonsController.SActiveView(ViewManager.ViewNames.score);
 		play.Do("wait 0.5");
@@ -154,7 +183,7 @@ public class JobTests
 		Assert.Matches(@"\[share\] (Roll the cube with me!|Can you reach more flags than me\?)", play.Do("click Share"));
 		Data.LastScore = 33;
 		ButtonsController.SActiveView(ViewManager.ViewNames.score);
-		Assert.Matches(@"\[share\] .*33 seconds", play.Do("wait 0.2", "click Share"));
+		Assert.Matches(@"\[share\] (I rolled the cube for 33 seconds\. Can you beat it\?|My new record: 33 seconds of rolling!)", play.Do("wait 0.2", "click Share"));
 	}
 
 	[Fact]
@@ -164,6 +193,7 @@ public class JobTests
 		Data.TotalGems = 30;
 		play.Do("click Shop", "drag Characters -" + Scenes.CharacterSpacing, "wait 1");
 		Assert.Equal(1, Data.FocusedCharacter);
+		Assert.Equal("Panda", play.Label("CharacterName"));
 		Assert.Contains("button BuyWithGems (disabled)", play.Show());
 		play.Do("click BuyWithGems");
 		Assert.Equal(0, Data.HaveCharacter01);
@@ -175,11 +205,11 @@ public class JobTests
 		play.Do("click BuyWithGems");
 		Assert.Equal(1, Data.HaveCharacter01);
 		Assert.Equal(60, Data.TotalGems);
+		Assert.Contains("HaveCharacter01\tint\t1", File.ReadAllText(play.Prefs));
 		play.Do("click Select");
 		Assert.Equal(1, Data.SelectedCharacter);
 		CharactersManager characters = Play.Any<CharactersManager>();
 		Assert.Same(characters.characters[1], characters.playerMat.mainTexture);
-		Assert.Contains("HaveCharacter01", File.ReadAllText(play.Prefs));
 	}
 
 	[Fact]
@@ -202,6 +232,7 @@ public class JobTests
 		gems = Data.TotalGems;
 		play.Do("click StopRoulette", "wait 10");
 		Assert.Equal(gems + 10, Data.TotalGems);
+		Assert.Equal((gems + 10).ToString(), play.Label("TotalGems"));
 	}
 
 	[Fact]
@@ -221,21 +252,28 @@ public class JobTests
 		int coins = Data.TotalCurrency;
 		play.Do("click Replay", "wait 28");
 		Assert.Equal("beforesurprisebox", play.View);
-		play.Do("click OpenGift", "wait 0.5", "tap", "wait 4");
-		Assert.Contains(Data.TotalCurrency - coins - Data.LastGameCurrency, new[] { 10, 25, 50, 100 });
+		play.Do("click OpenGift", "wait 0.5");
+		int amount = int.Parse(play.Label("Amount"));
+		play.Do("tap", "wait 4");
+		Assert.Equal(coins + Data.LastGameCurrency + amount, Data.TotalCurrency);
 	}
 
 	[Fact]
 	public void BuyCharacterBanner_WhenCoinsCoverThePriceAfterTwoGames()
 	{
-		Play play = Play.Returning(2);
+		Play play = Play.Returning(1);
 		Play.NoGiftDue();
-		Data.TotalCurrency = 100;
+		Data.TotalCurrency = 40;
 		play.StartRound();
 		play.Do("wait 26");
 		Assert.Equal("beforeshop", play.View);
 		play.Do("click GoShop");
 		Assert.Equal("shop", play.View);
+		Data.TotalCurrency = 39;
+		play.Do("click Back");
+		play.StartRound();
+		play.Do("key Alpha2", "wait 1.5");
+		Assert.Equal("score", play.View);
 	}
 
 	[Fact]
@@ -249,6 +287,13 @@ public class JobTests
 		Assert.Contains("[store] rate page", play.Do("click Rate"));
 		Assert.Equal(1, Data.IsRateUsDone);
 		Assert.DoesNotContain("button Rate ", play.Show());
+
+		Data.IsRateUsDone = 0;
+		play.Do("click Home");
+		ButtonsController.SActiveView(ViewManager.ViewNames.score);
+		play.Do("click Never", "click Home");
+		ButtonsController.SActiveView(ViewManager.ViewNames.score);
+		Assert.DoesNotContain("button Rate ", play.Show());
 	}
 
 	[Fact]
@@ -261,6 +306,8 @@ public class JobTests
 		play.Do("click Sound");
 		Assert.False(audio.sourceMusic.isPlaying);
 		Assert.Equal(0, Data.IsAudioEnabled);
+		Assert.Contains("button Sound (enabled) [SoundOff]", play.Show());
+		Assert.Contains("IsAudioEnabled\tint\t0", File.ReadAllText(play.Prefs));
 		play.Do("click Sound");
 		Assert.True(audio.sourceMusic.isPlaying);
 		Assert.Equal(1, Data.IsAudioEnabled);
@@ -280,6 +327,9 @@ public class JobTests
 	public void BackKey_QuitDialogAndBackButtonViews()
 	{
 		Play play = Play.Returning(1);
+		ButtonsController.SActiveView(ViewManager.ViewNames.score);
+		Assert.Contains("[dialog] Quit", play.Do("key Escape"));
+		play.Do("answer no", "click Home");
 		play.Do("click Shop");
 		play.Do("key Escape");
 		Assert.Equal("mainmenu", play.View);
@@ -311,6 +361,8 @@ public class JobTests
 		Assert.Contains("[analytics] event CrossPromotion_Carousel", printed);
 		play.Do("click CloseCarousel", "wait 1");
 		Assert.DoesNotContain("promotion Panel", play.Show());
+		play.Do("click ShowCarousel", "wait 1");
+		Assert.Contains("promotion Panel", play.Show());
 	}
 
 	[Fact]
@@ -322,6 +374,8 @@ public class JobTests
 		Assert.Contains("WeChat Text", play.Show());
 		play.Do("click CloseWeChat");
 		Assert.DoesNotContain("WeChat Text", play.Show());
+		play.Do("click WeChat");
+		Assert.Contains("WeChat Text", play.Show());
 	}
 
 	[Fact]
@@ -346,8 +400,12 @@ public class JobTests
 		Paid.Mark(AppData.GetInstance.Character02);
 		play.Do("click Shop", "drag Characters -" + (2 * Scenes.CharacterSpacing), "wait 1", "click BuyWithMoney", "wait 0.2");
 		Assert.Equal(1, Data.HaveCharacter02);
+		Paid.Mark(AppData.GetInstance.RemoveAds);
+		play.Do("click RemoveAds", "wait 0.2");
+		Assert.Equal(1, Data.AreAdsRemoved);
 
 		Data.HaveCharacter05 = 1;
+		Data.AreAdsRemoved = 0;
 		Data.SaveData();
 		Play again = new Play(play.Prefs, () => Paid.Mark(AppData.GetInstance.RemoveAds));
 		again.Do("wait 0.5");
@@ -368,7 +426,8 @@ public class JobTests
 		ButtonsController.SActiveView(ViewManager.ViewNames.score);
 		play.Do("wait 0.2");
 		play.Game.Find("BestScore").GetComponent<UILabel>().text = "";
-		UnityEngine.Object.FindObjectOfType<AppEventHandler>().OnScoreLoaded(true, 5);
+		Paid.Raise("OnGameCenterAuth", true);
+		play.Do("wait 0.2");
 		Assert.Equal("21", play.Label("BestScore"));
 		Paid.Raise("OnPlayerDisconnected");
 		Assert.False(Data.GameCenterAuth);
@@ -403,8 +462,11 @@ public class JobTests
 		GameManager game = play.StartRound();
 		Transform cloud = UnityEngine.Object.FindObjectOfType<CloudMovementScript>().transform;
 		Vector3 at = cloud.localPosition;
+		Transform bush = UnityEngine.Object.FindObjectOfType<DecorationMovement>().transform;
+		Vector3 size = bush.localScale;
 		play.Do("wait 9");
 		Assert.NotEqual(at, cloud.localPosition);
+		Assert.NotEqual(size, bush.localScale);
 		play.Roll(Play.PathToGoal(game).GetRange(0, 1));
 		Vector3 cube = game.player.localPosition;
 		Vector3 shadow = UnityEngine.Object.FindObjectOfType<ShadowPlayer>().transform.localPosition;
@@ -419,6 +481,8 @@ public class JobTests
 	{
 		Play play = Play.Returning(1);
 		Assert.Contains("[url] https://example.com/apps/freegame", play.Do("click FreeStuff"));
+		UnityEngine.Object.FindObjectOfType<NGUIFreeStuffButtons>().checkPackageInstalled(new AN_PackageCheckResult { IsSucceeded = true });
+		Assert.Contains("[url] freegame://open", play.Do("click FreeStuff"));
 	}
 
 	[Fact]
@@ -432,9 +496,11 @@ public class JobTests
 		Data.HaveCharacter11 = 1;
 		Data.Char11InGamePurchased = 1;
 		Data.Achievement03 = true;
+		Data.IsRateUsCancelled = 1;
 		Data.SaveData();
 		new Play(play.Prefs);
 		Assert.Equal(12, Data.TotalGems);
+		Assert.Equal(1, Data.IsRateUsCancelled);
 		Assert.Equal(1, Data.HaveCharacter11);
 		Assert.True(Data.Achievement03);
 		Data.ResetData();
@@ -451,9 +517,11 @@ public class JobTests
 		GameObject child = new GameObject("Child");
 		child.transform.parent = root.transform;
 		child.transform.localPosition = Vector3.one;
+		child.transform.localScale = 2 * Vector3.one;
 		UILabel label = child.AddComponent<UILabel>();
 		child.transform.ResetTransform();
 		Assert.Equal(Vector3.zero, child.transform.localPosition);
+		Assert.Equal(Vector3.one, child.transform.localScale);
 		Assert.Same(label, root.GetAllItems<UILabel, UILabel>());
 
 		UIRectExtensions.AnchorExtensions.SetAnchorPosition(label, new Vector2(40f, -20f));

@@ -109,9 +109,15 @@ public class Play
 	/// <summary>The shortest path of free tiles from the cube to the goal, as control names.</summary>
 	public static List<string> PathToGoal(GameManager game)
 	{
+		return PathTo(game, Field<int>(game, "indexGoal"));
+	}
+
+	/// <summary>The shortest path of free tiles from the cube to the tile, as control names (empty if none).</summary>
+	public static List<string> PathTo(GameManager game, int to)
+	{
 		int[] board = Field<int[]>(game, "scenarioMatrix");
 		int side = Field<int>(game, "scenarioLength");
-		int from = Field<int>(game, "indexPlayer"), to = Field<int>(game, "indexGoal");
+		int from = Field<int>(game, "indexPlayer");
 		Dictionary<int, int> came = new Dictionary<int, int> { { from, -1 } };
 		Queue<int> open = new Queue<int>();
 		open.Enqueue(from);
@@ -142,6 +148,19 @@ public class Play
 		int x = at % side, y = at / side;
 		if (d == 0) y--; else if (d == 1) y++; else if (d == 2) x--; else x++;
 		return x < 0 || y < 0 || x >= side || y >= side ? -1 : x + side * y;
+	}
+
+	/// <summary>Rolls the cube to the nearest coin it can reach.</summary>
+	public void TakeACoin(GameManager game)
+	{
+		List<string> best = null;
+		foreach (CoinController coin in game.coinManager.GetComponentsInChildren<CoinController>())
+		{
+			List<string> path = PathTo(game, coin.indexpos);
+			if (path.Count > 0 && (best == null || path.Count < best.Count))
+				best = path;
+		}
+		Roll(best);
 	}
 
 	/// <summary>Rolls the cube along the path, one tile a move.</summary>

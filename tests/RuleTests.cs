@@ -111,6 +111,9 @@ public class RuleTests
 		board[cube + 1] = 2;
 		Assert.True(game.CanMove(3, out lastTile, out tile, out sound));
 		Assert.Equal(cube + 1, Play.Field<int>(game, "indexPlayer"));
+		typeof(GameManager).GetField("indexPlayer", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(game, 3);
+		Assert.False(game.CanMove(0, out lastTile, out tile, out sound));
+		typeof(GameManager).GetField("indexPlayer", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(game, cube + 1);
 
 		typeof(GameManager).GetField("indexGoal", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(game, cube + 1);
 		typeof(GameManager).GetField("leftTime", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(game, 19.5f);
@@ -133,7 +136,7 @@ public class RuleTests
 		play.Do("wait 26");
 		Assert.Equal(1, scenarios.selectedScenario);
 		play.Do("click Replay", "wait 1.5");
-		Assert.Equal(scenarios.scenarios[1].scenario.Length, Play.Field<int[]>(UnityEngine.Object.FindObjectOfType<GameManager>(), "scenarioMatrix").Length);
+		Assert.Equal(-1, Play.Field<int[]>(UnityEngine.Object.FindObjectOfType<GameManager>(), "scenarioMatrix")[0]);
 		play.Do("wait 26");
 		Assert.Equal(0, scenarios.selectedScenario);
 	}
@@ -151,11 +154,12 @@ public class RuleTests
 		Assert.True(record);
 
 		Data.BestScore = 30;
-		Data.LastScore = 60;
+		Data.LastScore = 75;
 		string printed = Capture(() => ButtonsController.SActiveView(ViewManager.ViewNames.score));
 		Assert.Contains("[achievement] " + AppData.GetInstance.iosAchievements[1], printed);
+		Assert.Contains("[achievement] " + AppData.GetInstance.iosAchievements[2], printed);
 		Assert.DoesNotContain("[achievement] " + AppData.GetInstance.iosAchievements[0], printed);
-		Assert.Equal(60, Data.BestScore);
+		Assert.Equal(75, Data.BestScore);
 	}
 
 	[Fact]
@@ -164,6 +168,7 @@ public class RuleTests
 		Play play = Play.Returning(1);
 		FreeGiftManager gifts = Data.freeGiftManager;
 		Data.FreeGiftIndex = 0;
+		Data.LastFreeGiftTime = DateTime.Now.Ticks.ToString();
 		Assert.True(gifts.CanGiveAFreeGift());
 		Data.FreeGiftIndex = 1;
 		Assert.False(gifts.CanGiveAFreeGift());
@@ -204,7 +209,8 @@ public class RuleTests
 			{ "BILLING_RESPONSE_RESULT_ITEM_ALREADY_OWNED", "There is a purchase of this product in progress." },
 			{ "BILLING_RESPONSE_RESULT_ITEM_UNAVAILABLE", "An error occurred while handling your purchase." },
 			{ "BILLING_RESPONSE_RESULT_DEVELOPER_ERROR", "An error occurred while handling your purchase." },
-			{ "BILLING_RESPONSE_RESULT_ITEM_NOT_OWNED", "An error occurred while handling your purchase." }
+			{ "BILLING_RESPONSE_RESULT_ITEM_NOT_OWNED", "An error occurred while handling your purchase." },
+			{ "BILLING_RESPONSE_RESULT_ERROR", "An error occurred while handling your purchase." }
 		};
 		foreach (KeyValuePair<string, string> error in messages)
 		{

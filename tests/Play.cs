@@ -17,10 +17,19 @@ public class Play
 	public readonly string Prefs;
 	public readonly string Started;
 
+	// The runs' prefs files, removed when the tests end.
+	static readonly string Folder = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
+
+	static Play()
+	{
+		Directory.CreateDirectory(Folder);
+		AppDomain.CurrentDomain.ProcessExit += (sender, e) => Directory.Delete(Folder, true);
+	}
+
 	/// <summary>A new start; before it, setup may change what a fresh process has (the store).</summary>
 	public Play(string prefs = null, Action setup = null)
 	{
-		Prefs = prefs ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".prefs");
+		Prefs = prefs ?? Path.Combine(Folder, Guid.NewGuid().ToString("N") + ".prefs");
 		Game = new Runner(Prefs);
 		if (setup != null)
 			setup();

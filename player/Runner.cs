@@ -321,12 +321,11 @@ public class Runner
 /// <summary>
 /// The static fields of the game's types (its scripts and the plug-ins compiled with them), as a
 /// fresh process has them: recorded once, put back for each new Runner. Static readonly fields
-/// cannot be written: ReadOnly names them.
+/// cannot be written and are left out.
 /// </summary>
 static class Statics
 {
 	static List<KeyValuePair<FieldInfo, object>> values;
-	public static List<string> ReadOnly = new List<string>();
 
 	public static void Restore()
 	{
@@ -349,11 +348,7 @@ static class Statics
 			RuntimeHelpers.RunClassConstructor(t.TypeHandle);
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 			{
-				if (f.IsLiteral)
-					continue;
-				if (f.IsInitOnly)
-					ReadOnly.Add(t.FullName + "." + f.Name);
-				else
+				if (!f.IsLiteral && !f.IsInitOnly)
 					values.Add(new KeyValuePair<FieldInfo, object>(f, Copy(f.GetValue(null))));
 			}
 		}

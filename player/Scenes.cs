@@ -89,7 +89,7 @@ public static class Scenes
 		// Main menu.
 		MainMenuView menu = View<MainMenuView>(Obj("MainMenu", views.transform), VN.mainmenu, VN.gameplay);
 		menu.mediaMessage = new string[] { "Roll the cube with me!", "Can you reach more flags than me?" };
-		Sprite2D(menu, "Logo").gameObject.AddComponent<UpMove>().Set(u => { u.anim = Bump(); u.maxPos = 10f; u.maxTime = 2f; u.offset = 450f; });
+		Sprite2D(menu, "Logo").gameObject.AddComponent<UpMove>().Set(u => { u.anim = Bump(); u.anim.postWrapMode = WrapMode.Loop; u.maxPos = 10f; u.maxTime = 2f; u.offset = 450f; });
 		Label(menu, "Best Caption", "BEST");
 		menu.bestScore = Label(menu, "BestScore", "0");
 		Label(menu, "Coins Caption", "COINS");

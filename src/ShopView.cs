@@ -677,10 +677,6 @@ public class ShopView : View
     public void UnlockAllCharacters()
     {
         GameDataSingleton.GetInstance.AllCharsUnlocked = 1;
-        for (int i = 1; i <= 11; i++)
-        {
-            UnlockCharacter(i);
-        }
 
         GameDataSingleton.GetInstance.HaveCharacter01 = 1;
         GameDataSingleton.GetInstance.HaveCharacter02 = 1;

@@ -459,6 +459,15 @@ public class JobTests
 	public void WorldMoves_DecorationsCameraShadowAndReflectionFollow()
 	{
 		Play play = Play.Returning(1);
+		Transform logo = UnityEngine.Object.FindObjectOfType<UpMove>().transform;
+		play.Do("wait 2.5");
+		System.Collections.Generic.HashSet<float> heights = new System.Collections.Generic.HashSet<float>();
+		for (int i = 0; i < 8; i++)
+		{
+			play.Do("wait 0.25");
+			heights.Add(logo.position.y);
+		}
+		Assert.True(heights.Count > 2);
 		GameManager game = play.StartRound();
 		Transform cloud = UnityEngine.Object.FindObjectOfType<CloudMovementScript>().transform;
 		Vector3 at = cloud.localPosition;
@@ -510,7 +519,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void LibraryCalls_ExtensionsSurrogateVersionsCameraRectAndEnvelopes()
+	public void LibraryCalls_ExtensionsSurrogateVersionsCameraRectEnvelopesAndChallenges()
 	{
 		Play play = Play.Returning(1);
 		GameObject root = new GameObject("Root");
@@ -560,6 +569,20 @@ public class JobTests
 		play.Do("click Back");
 		Assert.Equal(Application.version, play.Label("Version"));
 		Assert.True(UICamera.list.TrueForAll(c => c.useMouse && c.useTouch));
+
+		Data.GameCenterAuth = false;
+		Assert.Equal("", Play.Capture(() => { ChallengesManager.UpdateLeaderBoard(30); ChallengesManager.GetInstance.UnlockAchievement(2); }));
+		Assert.False(Data.Achievement02);
+		Data.GameCenterAuth = true;
+		Assert.Contains("[leaderboard] score 30 to " + AppData.GetInstance.leaderboardId, Play.Capture(() => ChallengesManager.UpdateLeaderBoard(30)));
+		string achievement = "[achievement] " + AppData.GetInstance.androidAchievements[2];
+		Assert.Contains(achievement, Play.Capture(() => ChallengesManager.GetInstance.UnlockAchievement(2)));
+		Assert.Equal("", Play.Capture(() => ChallengesManager.GetInstance.UnlockAchievement(2)));
+		Assert.Equal("", Play.Capture(() => ChallengesManager.GetInstance.UnlockAchievement(7)));
+		Play again = new Play(play.Prefs);
+		Assert.True(Data.Achievement02);
+		Assert.False(Data.Achievement03);
+		Assert.Contains(achievement, again.Started + again.Do("wait 0.5"));
 	}
 }
 

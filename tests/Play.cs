@@ -58,6 +58,17 @@ public class Play
 		get { return GameDataSingleton.GetInstance; }
 	}
 
+	/// <summary>What the action printed at once.</summary>
+	public static string Capture(Action action)
+	{
+		string printed = "";
+		Action<string> output = UnityEngine.Hosting.Host.Output;
+		UnityEngine.Hosting.Host.Output = line => printed += line + "\n";
+		action();
+		UnityEngine.Hosting.Host.Output = output;
+		return printed;
+	}
+
 	/// <summary>Runs the commands and returns what they printed.</summary>
 	public string Do(params string[] commands)
 	{

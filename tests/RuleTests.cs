@@ -155,7 +155,7 @@ public class RuleTests
 
 		Data.BestScore = 30;
 		Data.LastScore = 75;
-		string printed = Capture(() => ButtonsController.SActiveView(ViewManager.ViewNames.score));
+		string printed = Play.Capture(() => ButtonsController.SActiveView(ViewManager.ViewNames.score));
 		Assert.Contains("[achievement] " + AppData.GetInstance.iosAchievements[1], printed);
 		Assert.Contains("[achievement] " + AppData.GetInstance.iosAchievements[2], printed);
 		Assert.DoesNotContain("[achievement] " + AppData.GetInstance.iosAchievements[0], printed);
@@ -214,11 +214,11 @@ public class RuleTests
 		};
 		foreach (KeyValuePair<string, string> error in messages)
 		{
-			Assert.Contains("[message] Purchase Failed: " + error.Value, Capture(() => Paid.Raise("OnTransactionComplete", "FAILED", id, error.Key, false)));
-			Assert.Contains("[message] Purchase Failed: " + error.Value, Capture(() => Paid.Raise("OnProductConsumed", false, id, error.Key)));
+			Assert.Contains("[message] Purchase Failed: " + error.Value, Play.Capture(() => Paid.Raise("OnTransactionComplete", "FAILED", id, error.Key, false)));
+			Assert.Contains("[message] Purchase Failed: " + error.Value, Play.Capture(() => Paid.Raise("OnProductConsumed", false, id, error.Key)));
 		}
-		Assert.DoesNotContain("[message]", Capture(() => Paid.Raise("OnTransactionComplete", "FAILED", id, "USER_CANCELED", false)));
-		Assert.Contains("[message] Restore Failed", Capture(() => Paid.Raise("OnRestoreComplete", false)));
+		Assert.DoesNotContain("[message]", Play.Capture(() => Paid.Raise("OnTransactionComplete", "FAILED", id, "USER_CANCELED", false)));
+		Assert.Contains("[message] Restore Failed", Play.Capture(() => Paid.Raise("OnRestoreComplete", false)));
 		Assert.Equal(0, Data.HaveCharacter01);
 
 		Paid.Raise("OnTransactionComplete", "PURCHASED", AppData.GetInstance.UnlockAll, "", true);
@@ -227,17 +227,6 @@ public class RuleTests
 		play.Do("click Shop", "drag Characters -" + (11 * Scenes.CharacterSpacing), "wait 1");
 		Assert.Contains("button Select", play.Show());
 		Assert.Contains("button UnlockAll (disabled)", play.Show());
-	}
-
-	/// <summary>What the action printed at once.</summary>
-	static string Capture(Action action)
-	{
-		string printed = "";
-		Action<string> output = UnityEngine.Hosting.Host.Output;
-		UnityEngine.Hosting.Host.Output = line => printed += line + "\n";
-		action();
-		UnityEngine.Hosting.Host.Output = output;
-		return printed;
 	}
 
 	[Fact]

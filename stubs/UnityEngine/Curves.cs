@@ -10,21 +10,35 @@ namespace UnityEngine
 		public Keyframe(float time, float value) { this.time = time; this.value = value; }
 	}
 
+	public enum WrapMode { Clamp = 1, Loop = 2, PingPong = 4 }
+
 	[Serializable]
 	public class AnimationCurve
 	{
 		[SerializeField] Keyframe[] curveKeys;
+		public WrapMode preWrapMode = WrapMode.Clamp, postWrapMode = WrapMode.Clamp;
 
 		public AnimationCurve() : this(new Keyframe[0]) { }
 		public AnimationCurve(params Keyframe[] keys) { curveKeys = (Keyframe[])keys.Clone(); Array.Sort(curveKeys, (a, b) => a.time.CompareTo(b.time)); }
 
-		// Hermite between the keys with flat tangents, as keys of a time and a value have; the end
-		// values outside them.
+		// Hermite between the keys with flat tangents, as keys of a time and a value have. Before
+		// the first key and after the last, the wrap mode of that side: the end value (Clamp), the
+		// keys again (Loop), or the keys forth and back (PingPong).
 		public float Evaluate(float t)
 		{
 			Keyframe[] k = curveKeys;
 			if (k.Length == 0)
 				return 0f;
+			float start = k[0].time, length = k[k.Length - 1].time - start;
+			WrapMode mode = t < start ? preWrapMode : postWrapMode;
+			if (length > 0f && mode != WrapMode.Clamp && (t < start || t > start + length))
+			{
+				float period = mode == WrapMode.Loop ? length : 2f * length;
+				float p = (t - start) % period;
+				if (p < 0f)
+					p += period;
+				t = start + (p > length ? period - p : p);
+			}
 			if (t <= k[0].time)
 				return k[0].value;
 			if (t >= k[k.Length - 1].time)

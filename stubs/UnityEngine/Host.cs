@@ -107,11 +107,6 @@ namespace UnityEngine.Hosting
 			animator.clips[trigger] = new Animator.Clip { length = length, events = sorted };
 		}
 
-		public static void RegisterResource(string path, Object asset)
-		{
-			Resources.assets[path] = asset;
-		}
-
 		// Input for the next Step.
 
 		public static void KeyDown(KeyCode key) { Input.pendingDown.Add(key); }
@@ -119,7 +114,6 @@ namespace UnityEngine.Hosting
 		public static void MouseDown(Vector2 position) { Input.pendingMouse = position; Input.pendingDown.Add(KeyCode.Mouse0); }
 		public static void MouseMove(Vector2 position) { Input.pendingMouse = position; }
 		public static void MouseUp(Vector2 position) { Input.pendingMouse = position; Input.pendingUp.Add(KeyCode.Mouse0); }
-		public static void SetTouches(params Touch[] touches) { Input.pendingTouches = touches; }
 
 		public static void ApplicationPause(bool paused)
 		{
@@ -229,7 +223,6 @@ namespace UnityEngine.Hosting
 			Time.timeScale = 1f;
 			Application.targetFrameRate = -1;
 			AudioListener.volume = 1f;
-			Resources.assets.Clear();
 			Shader.ids.Clear();
 			EventSystem.current = null;
 			Random.rng = new System.Random();

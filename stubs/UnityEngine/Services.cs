@@ -35,10 +35,8 @@ namespace UnityEngine
 	{
 		internal static HashSet<KeyCode> pendingDown = new HashSet<KeyCode>(), pendingUp = new HashSet<KeyCode>();
 		internal static Vector2 pendingMouse;
-		internal static Touch[] pendingTouches;
 		static HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
 		static Vector3 mouse;
-		static Touch[] current = new Touch[0];
 
 		internal static void NextFrame()
 		{
@@ -49,8 +47,6 @@ namespace UnityEngine
 			held.UnionWith(down);
 			held.ExceptWith(up);
 			mouse = pendingMouse;
-			current = pendingTouches ?? new Touch[0];
-			pendingTouches = null;
 		}
 
 		internal static void Clear()
@@ -62,8 +58,6 @@ namespace UnityEngine
 			up.Clear();
 			pendingMouse = Vector2.zero;
 			mouse = Vector3.zero;
-			pendingTouches = null;
-			current = new Touch[0];
 		}
 
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
@@ -73,7 +67,8 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return button == 0 && GetKeyDown(KeyCode.Mouse0); }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && GetKeyUp(KeyCode.Mouse0); }
 		public static Vector3 mousePosition { get { return mouse; } }
-		public static Touch[] touches { get { return (Touch[])current.Clone(); } }
+		// The host feeds no touches: the phone's taps come in as the mouse.
+		public static Touch[] touches { get { return new Touch[0]; } }
 	}
 
 	public static class Screen
@@ -191,16 +186,10 @@ namespace UnityEngine
 		public static void LogError(object message) { Host.Print("[log] " + message); }
 	}
 
-	// Finds only what the host registered.
+	// The game ships no resources: every load answers null.
 	public static class Resources
 	{
-		internal static Dictionary<string, Object> assets = new Dictionary<string, Object>();
-
-		public static Object Load(string path)
-		{
-			Object asset;
-			return assets.TryGetValue(path, out asset) ? asset : null;
-		}
+		public static Object Load(string path) { return null; }
 	}
 
 	// The scenes have no colliders: a ray hits nothing.

@@ -19,6 +19,13 @@ public class AudioManager : MonoBehaviour
 
     void Awake()
     {
+        // A second copy of the persistent manager (its scene loaded again) removes itself.
+        if (GameDataSingleton.GetInstance.audioManager != null && GameDataSingleton.GetInstance.audioManager != this)
+        {
+            Destroy(gameObject);
+            return;
+        }
+
         if (sourceMusic == null)
         {
             sourceMusic = GetComponent<AudioSource>();
@@ -63,7 +70,7 @@ public class AudioManager : MonoBehaviour
         }
         else
         {
-            Destroy(go, clip.length);
+            Destroy(go, clip.length / Mathf.Abs(pitch));
         }
 
         source.Play();
@@ -94,7 +101,7 @@ public class AudioManager : MonoBehaviour
         }
         else
         {
-            Destroy(go, clip.length);
+            Destroy(go, clip.length / Mathf.Abs(pitch));
         }
         source.Play();
         return source;

@@ -23,9 +23,9 @@ public class CameraShake : MonoBehaviour
 		isShaking = false;
 	}
 	
-	void MoveCamera()
+	void MoveCamera(Vector2 axis)
 	{
-		Vector2 newSpeed = new Vector2(speedDisplacement.x * dirDisplacement.x, speedDisplacement.y * dirDisplacement.y);
+		Vector2 newSpeed = new Vector2(axis.x * speedDisplacement.x * dirDisplacement.x, axis.y * speedDisplacement.y * dirDisplacement.y);
 		newSpeed *= Time.deltaTime;
 		
 		myTr.Translate(newSpeed);
@@ -70,7 +70,7 @@ public class CameraShake : MonoBehaviour
 		{
 			if(myTr.position.x < initPosition.x + maxDisplacement.x)
 			{
-				MoveCamera();
+				MoveCamera(Vector2.right);
 			}
 			else
 			{
@@ -81,7 +81,7 @@ public class CameraShake : MonoBehaviour
 		{
 			if(myTr.position.x > initPosition.x - maxDisplacement.x)
 			{
-				MoveCamera();
+				MoveCamera(Vector2.right);
 			}
 			else
 			{
@@ -96,7 +96,7 @@ public class CameraShake : MonoBehaviour
 		{
 			if(myTr.position.y < initPosition.y + maxDisplacement.y)
 			{
-				MoveCamera();
+				MoveCamera(Vector2.up);
 			}
 			else
 			{
@@ -107,7 +107,7 @@ public class CameraShake : MonoBehaviour
 		{
 			if(myTr.position.y > initPosition.y - maxDisplacement.y)
 			{
-				MoveCamera();
+				MoveCamera(Vector2.up);
 			}
 			else
 			{

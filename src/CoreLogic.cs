@@ -65,6 +65,7 @@ public class CoreLogic : MonoBehaviour
 
     public void DisableLogic()
     {
+        StopAllCoroutines();
         inputController.enabled = false;
         Action(LevelState.nogame);
         this.enabled = false;

@@ -33,6 +33,7 @@ public class DecorationMovement : MonoBehaviour
 			scalingTime*=(1f + 0.3f*Random.value);
 
 			time = 0.3f*Random.value;
+			littleRandom = false; // once: a later enable keeps these values
 		}
 		while (true) 
 		{

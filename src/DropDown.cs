@@ -131,9 +131,9 @@ public class DropDown : MonoBehaviour
 
 		public void Reset ()
 		{
-				// Stops every animation and closes the panel only if it was open.
+				// Stops every animation and closes the panel if it was open or a roll was cut short.
 				StopAllCoroutines ();
-				if (isActived) {
+				if (isActived || !canClick) {
 						isActived = false;
 						StartCoroutine (RollPanel ());
 				}

@@ -58,7 +58,7 @@ public class GachaView : View
 				tweenScaleLabelTap.ResetToBeginning ();
 				particleSprite.localScale = Vector3.zero;
 
-				StopCoroutine (ButtonAlphaCoroutine ());
+				StopAllCoroutines ();
 				// Resetear variables para la animacion de los botones
 				SetButtonAnimatedAlpha (1.0f);
 				GetComponent<ViewInputController> ().enabled = false;

@@ -545,6 +545,14 @@ public class GameDataSingleton
         PlayerPrefs.SetInt("Achievement03", Achievement03 ? 1 : 0);
         PlayerPrefs.SetInt("Achievement04", Achievement04 ? 1 : 0);
         PlayerPrefs.SetInt("IsAudioEnabled", IsAudioEnabled);
+        PlayerPrefs.SetString("LastTimeCrossPromotion", "" + LastTimeCrossPromotion);
+        PlayerPrefs.SetFloat("LastCheckTimeCrossPromotion", LastCheckTimeCrossPromotion);
+        PlayerPrefs.SetString("Icon00Url", Icon00Url);
+        PlayerPrefs.SetString("Icon01Url", Icon01Url);
+        PlayerPrefs.SetString("Icon02Url", Icon02Url);
+        PlayerPrefs.SetString("Icon00Name", Icon00Name);
+        PlayerPrefs.SetString("Icon01Name", Icon01Name);
+        PlayerPrefs.SetString("Icon02Name", Icon02Name);
         PlayerPrefs.Save();
     }
 
@@ -597,6 +605,7 @@ public class GameDataSingleton
         PlayerPrefs.SetInt("Achievement04", 0);
         PlayerPrefs.SetInt("IsAudioEnabled", 1);
         PlayerPrefs.Save();
+        LoadData();
     }
 
     #endregion

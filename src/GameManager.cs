@@ -90,7 +90,7 @@ public class GameManager : MonoBehaviour {
 		coinText.text = "0";
 		leftTime = 20f;
 		progressBarTime.fillAmount = 1f;
-		progressBarTime.GetComponentInChildren<UI2DSprite>().fillAmount = 1f;
+		progressBarTime.transform.GetChild(0).GetComponent<UI2DSprite>().fillAmount = 1f;
 
 		totalCoins = 0;
 		totalTime = 0f;
@@ -165,7 +165,7 @@ public class GameManager : MonoBehaviour {
 				NotificationCenter.defaultCenter.postNotification(new Notification(NotificationTypes.onincreasescore));
 			}
 			progressBarTime.fillAmount = Mathf.Lerp(leftTime/20,progressBarTime.fillAmount, 10f * Time.deltaTime);
-			progressBarTime.GetComponentInChildren<UI2DSprite>().fillAmount = Mathf.Lerp(leftTime/20,progressBarTime.fillAmount, 10f * Time.deltaTime);
+			progressBarTime.transform.GetChild(0).GetComponent<UI2DSprite>().fillAmount = Mathf.Lerp(leftTime/20,progressBarTime.fillAmount, 10f * Time.deltaTime);
 
 			Vector3 vscale = Vector3.one;
 			timerTimer +=  maxFreqTimerSprite * animTimerSprite.Evaluate(leftTime / 20f) * Time.deltaTime;
@@ -323,7 +323,7 @@ public class GameManager : MonoBehaviour {
 
 			int x = indexPlayer % scenarioLength;
 			int y = (indexPlayer-x) / scenarioLength;
-			coinManager.CheckCoins(y,x);
+			coinManager.CheckCoins(indexPlayer,scenarioLength);
 
 			int gx = indexGoal % scenarioLength;
 			int gy = (indexGoal-gx) / scenarioLength;

@@ -14,7 +14,7 @@ public class GradientBackground : MonoBehaviour {
 			Matrix4x4 Mat = new Matrix4x4();
 			int ind = 0;
 			
-			for (int i = 0; i < colorGradients[k].colorKeys.Length; i++)
+			for (int i = 0; i < colorGradients[k].colorKeys.Length && ind < 16; i++)
 			{
 				GradientColorKey gck = colorGradients[k].colorKeys[i];
 				Mat[ind]     = gck.color.r;

@@ -12,7 +12,7 @@ public class MovementTrunkTree : MonoBehaviour {
 		StartCoroutine("MovementCoroutine");
 	}
 
-	void onDisable()
+	void OnDisable()
 	{
 		StopAllCoroutines();
 	}
@@ -23,6 +23,7 @@ public class MovementTrunkTree : MonoBehaviour {
 			minAngle *= 1f + 0.3f * Random.value;
 			maxAngle *= 1f + 0.3f * Random.value;
 			rotationTime *= 1f + 0.3f * Random.value;
+			littleRandom = false; // once: a later enable keeps these values
 		}
 		transform.localRotation = Quaternion.identity;
 		transform.Rotate(minAngle * Vector3.forward,Space.Self);

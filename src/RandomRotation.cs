@@ -28,7 +28,7 @@ public class RandomRotation : MonoBehaviour {
 
                if(mirror)
                {
-                    transform.Rotate(new Vector3(0,180,rot),Space.Self);
+                    transform.Rotate(new Vector3(0,180,0),Space.Self);
                     transform.Rotate(new Vector3(0,0,rot),Space.Self);
                }
                else

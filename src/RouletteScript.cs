@@ -19,6 +19,7 @@ public class RouletteScript : MonoBehaviour {
 
      public GachaView gacha;
      int[] distributionSprites = new int[]{0,0,1,1,1,1,1,1,2,2,2,2};
+     Coroutine decreaseCor;
      void OnEnable()
      {
           for(int  i = 0; i < transforms.Length; i++)
@@ -36,7 +37,7 @@ public class RouletteScript : MonoBehaviour {
 
      public void StopRoulette()
      {
-          StartCoroutine(DecreaseTimeScale());
+          decreaseCor = StartCoroutine(DecreaseTimeScale());
      }
 
 	IEnumerator StartRoulette()
@@ -51,7 +52,7 @@ public class RouletteScript : MonoBehaviour {
                     int r = 0;
                     r = distributionSprites[r];
                     transforms[k].GetChild(0).GetComponent<UI2DSprite>().sprite2D = sprites[r];
-                    StopCoroutine(DecreaseTimeScale());
+                    StopCoroutine(decreaseCor);
                     StartCoroutine(StartLastElement(transforms[k]));
                     yield return new WaitForSeconds(waitTime/(timeScaling*1));
                     k++;

@@ -37,7 +37,7 @@ public class ShopCharacterMovement : MonoBehaviour
         }
         else
         {
-            if (myTr.localPosition.y >= startYPos)
+            if (myTr.localPosition.y != startYPos || rotate)
             {
                 myTr.localPosition = new Vector3(myTr.localPosition.x, startYPos, myTr.localPosition.z);
                 myTr.localRotation = Quaternion.identity;

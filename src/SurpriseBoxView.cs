@@ -106,8 +106,8 @@ public class SurpriseBoxView : View
     {
 
         // prob is 0 to 99. probFreeCoins is read as ascending thresholds, and index i is picked
-        // when prob lies strictly between entries i and i+1. With {0,50,80,100}, a roll of 60
-        // picks 1.
+        // when prob is at least entry i and below entry i+1. With {0,50,80,100}, a roll of 50
+        // or 60 picks 1.
         int prob = UnityEngine.Random.Range(0, 100);
 
         amountSelected = -1;
@@ -115,14 +115,14 @@ public class SurpriseBoxView : View
         for (int i = 0; i < (probFreeCoins.Length - 1); i++)
         {
 
-            if (prob > probFreeCoins[i] && prob < probFreeCoins[i + 1])
+            if (prob >= probFreeCoins[i] && prob < probFreeCoins[i + 1])
             {
                 amountSelected = i;
                 break;
             }
         }
 
-        // A roll inside no open range, including one equal to a threshold, takes the last index.
+        // A roll at or above the last threshold (or below the first) takes the last index.
         // amountOfFreeCoins therefore needs at least probFreeCoins.Length entries.
         if (amountSelected == -1)
         {

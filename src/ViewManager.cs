@@ -146,9 +146,12 @@ public class ViewManager : MonoBehaviour
         }
 
         	// When no view has the name, the current view stays on and the view at position 0 is
-        	// also turned on. currentView and lastView are left unchanged.
+        	// also turned on. currentView and lastView are left unchanged, but on the first
+        	// activation the view at position 0 becomes the current one.
         	if (!hasView)
             {
+                if (currentView == null)
+                    currentView = gameViews[viewID];
                 currentView.Active = true;
                 gameViews[viewID].Active = true;
             }

@@ -27,6 +27,18 @@ public class JobTests
 		Assert.True(Data.GameCenterAuth);
 		Assert.Equal("warmup", first.View);
 		Assert.True(UnityEngine.Object.FindObjectOfType<AudioManager>().sourceMusic.isPlaying);
+		AudioManager music = Data.audioManager;
+		Host.LoadScene(Scenes.Loader);
+		first.Do("wait 0.5");
+		Assert.Same(music, Data.audioManager);
+		Assert.Single(Host.SceneObjects(), o => o.GetComponent<AudioManager>() != null);
+		AudioClip slow = AudioClip.Create("Slow", 44100, 1, 44100, false);
+		AudioSource atPoint = music.Play(slow, Vector3.zero, 1f, 0.5f);
+		AudioSource atEmitter = music.Play(slow, music.transform, 1f, 0.5f);
+		first.Do("wait 1.5");
+		Assert.True(atPoint != null && atEmitter != null);
+		first.Do("wait 0.6");
+		Assert.True(atPoint == null && atEmitter == null);
 		Data.BestScore = 12;
 		Data.TotalCurrency = 40;
 		Data.TotalGamesPlayed = 1;
@@ -300,6 +312,8 @@ public class JobTests
 	public void Settings_SoundOffOnRestoreRateAndLeaderboards()
 	{
 		Play play = Play.Returning(1);
+		play.Do("click Options", "wait 1", "click Options", "click Shop", "click Back", "wait 1");
+		Assert.DoesNotContain("button Sound", play.Show());
 		play.Do("click Options", "wait 1");
 		Assert.Contains("button Sound", play.Show());
 		AudioManager audio = UnityEngine.Object.FindObjectOfType<AudioManager>();
@@ -468,7 +482,15 @@ public class JobTests
 			heights.Add(logo.position.y);
 		}
 		Assert.True(heights.Count > 2);
+		GradientBackground background = UnityEngine.Object.FindObjectOfType<GradientBackground>();
+		background.colorGradients[1].SetKeys(new GradientColorKey[5], null);
+		Play.Any<ScenarioManager>().NextScenario();
 		GameManager game = play.StartRound();
+		MovementTrunkTree trunk = UnityEngine.Object.FindObjectOfType<MovementTrunkTree>();
+		float angle = trunk.minAngle;
+		trunk.enabled = false;
+		trunk.enabled = true;
+		Assert.Equal(angle, trunk.minAngle);
 		Transform cloud = UnityEngine.Object.FindObjectOfType<CloudMovementScript>().transform;
 		Vector3 at = cloud.localPosition;
 		Transform bush = UnityEngine.Object.FindObjectOfType<DecorationMovement>().transform;

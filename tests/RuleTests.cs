@@ -191,11 +191,11 @@ public class RuleTests
 		WithRandom(probabilities[1] + 1, () => ButtonsController.SActiveView(ViewManager.ViewNames.surprisebox));
 		Assert.Equal(box.amountOfFreeCoins[1].ToString(), play.Label("Amount"));
 		ButtonsController.SActiveView(ViewManager.ViewNames.mainmenu);
-		WithRandom(probabilities[1], () => ButtonsController.SActiveView(ViewManager.ViewNames.surprisebox));
-		Assert.Equal(box.amountOfFreeCoins[probabilities.Length - 1].ToString(), play.Label("Amount"));
+		WithRandom(probabilities[2], () => ButtonsController.SActiveView(ViewManager.ViewNames.surprisebox));
+		Assert.Equal(box.amountOfFreeCoins[2].ToString(), play.Label("Amount"));
 		int coins = Data.TotalCurrency;
 		play.Do("tap", "wait 4");
-		Assert.Equal(coins + box.amountOfFreeCoins[probabilities.Length - 1], Data.TotalCurrency);
+		Assert.Equal(coins + box.amountOfFreeCoins[2], Data.TotalCurrency);
 		Assert.Equal(2, Data.FreeGiftIndex);
 	}
 

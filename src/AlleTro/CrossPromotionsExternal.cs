@@ -35,7 +35,7 @@ namespace AlleTro
 		}
 		public static void CloseCarousel()
 		{
-			if (openedCarouselGame)
+			if (!openedCarouselGame)
 			{
 				Bridge.logEventGoogleAnalytics("CrossPromotion_Carousel", "None", "None");
 			}

@@ -186,7 +186,7 @@ public partial class CarouselPromotionsViewController : CrossPromotionsViewContr
         {
 			if (currentPanel.GetAnchorPosition().x < minPanelPosition)
 			{
-				if ((UIPanel)panelsList[panelsList.Count - 1] == GetCenteredPanel())
+				if (panelsList[panelsList.Count - 1] == GetCenteredPanel())
 				{
 					currentPanel.SetAnchorPosition(GetRighterPanel().GetAnchorPosition() + Vector2.right * panelsDistance);
 					beforeMovePanelPositions[currentPanel] = currentPanel.GetAnchorPosition() - Vector2.right * lastDeltaInputPosition.x;
@@ -195,7 +195,7 @@ public partial class CarouselPromotionsViewController : CrossPromotionsViewContr
 			}
 			else if (currentPanel.GetAnchorPosition().x > maxPanelPosition)
 			{
-				if ((UIPanel)panelsList[0] == GetCenteredPanel())
+				if (panelsList[0] == GetCenteredPanel())
 				{
 					currentPanel.SetAnchorPosition(GetLefterPanel().GetAnchorPosition() - Vector2.right * panelsDistance);
 					beforeMovePanelPositions[currentPanel] = currentPanel.GetAnchorPosition() - Vector2.right * lastDeltaInputPosition.x;
@@ -250,7 +250,7 @@ public partial class CarouselPromotionsViewController : CrossPromotionsViewContr
         {
 			if (currentPanel.GetAnchorPosition().x < minPanelPosition)
 			{
-				if ((UIPanel)panelsList[panelsList.Count - 1] == GetCenteredPanel())
+				if (panelsList[panelsList.Count - 1] == GetCenteredPanel())
 				{
 					beforeMovePanelPositions[currentPanel] = beforeMovePanelPositions[GetRighterPanel()] + Vector2.right * panelsDistance;
 					currentPanel.SetAnchorPosition(GetRighterPanel().GetAnchorPosition() + Vector2.right * panelsDistance);
@@ -259,7 +259,7 @@ public partial class CarouselPromotionsViewController : CrossPromotionsViewContr
 			}
 			else if (currentPanel.GetAnchorPosition().x > maxPanelPosition)
 			{
-				if ((UIPanel)panelsList[0] == GetCenteredPanel())
+				if (panelsList[0] == GetCenteredPanel())
 				{
 					beforeMovePanelPositions[currentPanel] = beforeMovePanelPositions[GetLefterPanel()] - Vector2.right * panelsDistance;
 					currentPanel.SetAnchorPosition(GetLefterPanel().GetAnchorPosition() - Vector2.right * panelsDistance);
@@ -314,7 +314,7 @@ public partial class CarouselPromotionsViewController : CrossPromotionsViewContr
             {
 				if (currentPanel.GetAnchorPosition().x < minPanelPosition)
 				{
-					if ((UIPanel)panelsList[panelsList.Count - 1] == GetCenteredPanel())
+					if (panelsList[panelsList.Count - 1] == GetCenteredPanel())
 					{
 						beforeMovePanelPositions[currentPanel] = beforeMovePanelPositions[GetRighterPanel()] + Vector2.right * panelsDistance;
 						afterAnimationMovePanelPositions[currentPanel] = afterAnimationMovePanelPositions[GetRighterPanel()] + Vector2.right * panelsDistance;
@@ -324,7 +324,7 @@ public partial class CarouselPromotionsViewController : CrossPromotionsViewContr
 				}
 				else if (currentPanel.GetAnchorPosition().x > maxPanelPosition)
 				{
-					if ((UIPanel)panelsList[0] == GetCenteredPanel())
+					if (panelsList[0] == GetCenteredPanel())
 					{
 						beforeMovePanelPositions[currentPanel] = beforeMovePanelPositions[GetLefterPanel()] - Vector2.right * panelsDistance;
 						afterAnimationMovePanelPositions[currentPanel] = afterAnimationMovePanelPositions[GetLefterPanel()] - Vector2.right * panelsDistance;

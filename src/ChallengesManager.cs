@@ -18,7 +18,7 @@ public class ChallengesManager : ScriptableObject
 
                 if(instance == null)
                 {
-                    instance = ScriptableObject.CreateInstance<ChallengesManager>() as ChallengesManager;
+                    instance = ScriptableObject.CreateInstance<ChallengesManager>();
                 }
             }
             

@@ -24,7 +24,7 @@ public class CloudMovementScript : MonoBehaviour
 			float vel = Random.Range (0.5f, 1.5f);
 			transform.localPosition = new Vector3 (10.5f, Random.Range (6.5f, 9.5f), 0.0f);
 
-			yield return new WaitForSeconds ((int)Random.Range (1, 8));
+			yield return new WaitForSeconds (Random.Range (1, 8));
 			while (transform.localPosition.x > -10.5f) 
 			{
 				transform.localPosition -= vel * transform.right * Time.deltaTime;

@@ -21,7 +21,7 @@ public class CocoInstantior : MonoBehaviour
 		while (true) 
 		{
 			yield return new WaitForSeconds (Random.Range (1f, 4f));
-			GameObject g = Instantiate (coco) as GameObject;
+			GameObject g = Instantiate (coco);
 			g.transform.parent = this.transform;
 			g.transform.localPosition = Vector3.zero;
 		}

@@ -33,9 +33,9 @@ public class CoinManager : MonoBehaviour
 			int x = index % scenenarioLength;
 			GameObject go = Instantiate(coinPrefab, Vector3.zero, Quaternion.identity) as GameObject;
 			RecollocateObstacles rec = go.GetComponent<RecollocateObstacles>();
-			rec.x = (int)(-x);
-			rec.y = (int)((index-x)/scenenarioLength);
-			rec.z = (float)(0);
+			rec.x = -x;
+			rec.y = (index-x)/scenenarioLength;
+			rec.z = 0;
 			go.transform.parent = this.transform;
 			go.transform.localPosition = Vector3.zero;
 			CoinController c = go.GetComponent<CoinController> ();

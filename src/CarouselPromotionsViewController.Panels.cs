@@ -19,29 +19,29 @@ public partial class CarouselPromotionsViewController : CrossPromotionsViewContr
 		minPanelPosition = -(initPromotionalPanel.width - panelOffset / 2);
 
 		//First Panel
-		UIPanel auxPanel = Instantiate<UIPanel>(initPromotionalPanel).GetComponent<UIPanel>();
-		auxPanel.name = initPromotionalPanel.name;
-		auxPanel.transform.parent = initPromotionalPanel.transform.parent;
-		auxPanel.transform.localScale = Vector3.one;
-		auxPanel.SetAnchorPosition(Vector2.right * minPanelPosition);
+		UIPanel firstPanel = Instantiate<UIPanel>(initPromotionalPanel).GetComponent<UIPanel>();
+		firstPanel.name = initPromotionalPanel.name;
+		firstPanel.transform.parent = initPromotionalPanel.transform.parent;
+		firstPanel.transform.localScale = Vector3.one;
+		firstPanel.SetAnchorPosition(Vector2.right * minPanelPosition);
 
 		//Third Panel
-		UIPanel other = Instantiate<UIPanel>(initPromotionalPanel).GetComponent<UIPanel>();
-		other.name = initPromotionalPanel.name;
-		other.transform.parent = initPromotionalPanel.transform.parent;
-		other.transform.localScale = Vector3.one;
-		other.SetAnchorPosition(Vector2.right * (initPromotionalPanel.width + panelOffset / 2));
+		UIPanel thirdPanel = Instantiate<UIPanel>(initPromotionalPanel).GetComponent<UIPanel>();
+		thirdPanel.name = initPromotionalPanel.name;
+		thirdPanel.transform.parent = initPromotionalPanel.transform.parent;
+		thirdPanel.transform.localScale = Vector3.one;
+		thirdPanel.SetAnchorPosition(Vector2.right * (initPromotionalPanel.width + panelOffset / 2));
 
 		//Add the panels to the list
-		panelsList.Add(auxPanel);
+		panelsList.Add(firstPanel);
 		panelsList.Add(initPromotionalPanel);
-		panelsList.Add(other);
+		panelsList.Add(thirdPanel);
 		panelsInitPositions.Add(panelsList[0].GetAnchorPosition());
 		panelsInitPositions.Add(initPromotionalPanel.GetAnchorPosition());
-		panelsInitPositions.Add(other.GetAnchorPosition());
-		beforeMovePanelPositions.Add(auxPanel, auxPanel.GetAnchorPosition());
+		panelsInitPositions.Add(thirdPanel.GetAnchorPosition());
+		beforeMovePanelPositions.Add(firstPanel, firstPanel.GetAnchorPosition());
 		beforeMovePanelPositions.Add(initPromotionalPanel, initPromotionalPanel.GetAnchorPosition());
-		beforeMovePanelPositions.Add(other, other.GetAnchorPosition());
+		beforeMovePanelPositions.Add(thirdPanel, thirdPanel.GetAnchorPosition());
 
 		//Get the panels offset.
 		panelsDistance = panelsList[1].GetAnchorPosition().x - panelsList[0].GetAnchorPosition().x;
@@ -393,8 +393,7 @@ public partial class CarouselPromotionsViewController : CrossPromotionsViewContr
 
 	private int ComparePanelsOrder(UIPanel panelA, UIPanel panelB)
 	{
-		Vector2 biggerPanelPosition = panelA.GetAnchorPosition();
-		return biggerPanelPosition.x.CompareTo(panelB.GetAnchorPosition().x);
+		return panelA.GetAnchorPosition().x.CompareTo(panelB.GetAnchorPosition().x);
 	}
 
 	//This Mod function its due to the lack of functionality for negative numbers in the normal one, it returns number only if the number

@@ -20,7 +20,6 @@ public class CloudMovementScript : MonoBehaviour
 	{
 		while (true) 
 		{
-			float time = 0f;
 			float vel = Random.Range (0.5f, 1.5f);
 			transform.localPosition = new Vector3 (10.5f, Random.Range (6.5f, 9.5f), 0.0f);
 

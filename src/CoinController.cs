@@ -68,7 +68,6 @@ public class CoinController : MonoBehaviour
 		{
 			Vector3 v = new Vector3(Mathf.Lerp(pos1.x,pos2.x,animPos.Evaluate(time/maxTime)),Mathf.Lerp(pos1.y,pos2.y,animPos.Evaluate(time/maxTime)),-24);
 			this.transform.localPosition = v;
-			float val = animScale.Evaluate(time/maxTime);
 			time+=Time.deltaTime;
 			yield return null;
 		}

@@ -265,19 +265,19 @@ public class GameManager : MonoBehaviour {
 				leftTime = Mathf.Clamp(leftTime,0,20);
 
 				GameObject obj = Instantiate(comboText,player.position,Quaternion.identity) as GameObject;
-				Vector3 vpositionX = obj.transform.localPosition;
-				vpositionX.y += 0.75f;
-				vpositionX.z = -10;
-				obj.transform.localPosition = vpositionX;
+				Vector3 textPosition = obj.transform.localPosition;
+				textPosition.y += 0.75f;
+				textPosition.z = -10;
+				obj.transform.localPosition = textPosition;
 				obj.transform.parent = transform;
 				obj.GetComponent<ComboTextScript>().SetValCombo(currentCoinLevel);
 				obj.GetComponent<ComboTextScript>().StartComponent();
 
 				obj = Instantiate(timeAdd,player.position,Quaternion.identity) as GameObject;
-				vpositionX = obj.transform.localPosition;
-				vpositionX.y += 0.4f;
-				vpositionX.z = -10;
-				obj.transform.localPosition = vpositionX;
+				textPosition = obj.transform.localPosition;
+				textPosition.y += 0.4f;
+				textPosition.z = -10;
+				obj.transform.localPosition = textPosition;
 				obj.transform.parent = transform;
 				obj.GetComponent<TimeAddScript>().SetValText(secondsLevels[currentCoinDifficultLevel]);
 				obj.GetComponent<TimeAddScript>().StartComponent();
@@ -294,10 +294,10 @@ public class GameManager : MonoBehaviour {
 				leftTime = Mathf.Clamp(leftTime,0,20);
 
 				GameObject obj = Instantiate(timeAdd,player.position,Quaternion.identity) as GameObject;
-				Vector3 vpositionX = obj.transform.localPosition;
-				vpositionX.y += 0.4f;
-				vpositionX.z = -10;
-				obj.transform.localPosition = vpositionX;
+				Vector3 textPosition = obj.transform.localPosition;
+				textPosition.y += 0.4f;
+				textPosition.z = -10;
+				obj.transform.localPosition = textPosition;
 				obj.transform.parent = transform;
 				obj.GetComponent<TimeAddScript>().SetValText(1);
 				obj.GetComponent<TimeAddScript>().StartComponent();
@@ -321,8 +321,6 @@ public class GameManager : MonoBehaviour {
 
 			coinManager.CleanCoinsNextGoal();
 
-			int x = indexPlayer % scenarioLength;
-			int y = (indexPlayer-x) / scenarioLength;
 			coinManager.CheckCoins(indexPlayer,scenarioLength);
 
 			int gx = indexGoal % scenarioLength;

@@ -49,16 +49,14 @@ public class RouletteScript : MonoBehaviour {
                if(timeScaling < 0.55f)
                {
                     noStopThis = false;
-                    int r = 0;
-                    r = distributionSprites[r];
+                    int r = distributionSprites[0];
                     transforms[k].GetChild(0).GetComponent<UI2DSprite>().sprite2D = sprites[r];
                     StopCoroutine(decreaseCor);
                     StartCoroutine(StartLastElement(transforms[k]));
                     yield return new WaitForSeconds(waitTime/(timeScaling*1));
                     k++;
                     k %= transforms.Length;
-                    r = 11;
-                    r = distributionSprites[r];
+                    r = distributionSprites[11];
                     transforms[k].GetChild(0).GetComponent<UI2DSprite>().sprite2D = sprites[r];
                     StartCoroutine(StartSingleElement(transforms[k]));
                }

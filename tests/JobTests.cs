@@ -6,7 +6,7 @@ using UnityEngine.Hosting;
 using Xunit;
 
 /// <summary>
-/// One test a job of shared/jobs.md, each run from the start through player/'s scenes.
+/// One test a job the game offers, each run from the start through player/'s scenes.
 /// </summary>
 public class JobTests
 {

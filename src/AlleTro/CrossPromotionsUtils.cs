@@ -11,11 +11,11 @@ namespace AlleTro
 
 		public static T GetOsParseField<T>(string key, ParseObject parseObject)
 		{
-            T screenObject = default(T);
-            T field = screenObject;
+            T defaultValue = default(T);
+            T field = defaultValue;
 			parseObject.TryGetValue(OS_PREFIX_KEY + key, out field);
 			//if value is empty or null take this type of text
-            if (field == null || field.Equals(screenObject))
+            if (field == null || field.Equals(defaultValue))
 			{
 				parseObject.TryGetValue( key, out field);
 			}

@@ -494,10 +494,15 @@ public class JobTests
 		Transform cloud = UnityEngine.Object.FindObjectOfType<CloudMovementScript>().transform;
 		Vector3 at = cloud.localPosition;
 		Transform bush = UnityEngine.Object.FindObjectOfType<DecorationMovement>().transform;
-		Vector3 size = bush.localScale;
 		play.Do("wait 9");
 		Assert.NotEqual(at, cloud.localPosition);
-		Assert.NotEqual(size, bush.localScale);
+		System.Collections.Generic.HashSet<Vector3> sizes = new System.Collections.Generic.HashSet<Vector3>();
+		for (int i = 0; i < 3; i++)
+		{
+			play.Do("wait 0.1");
+			sizes.Add(bush.localScale);
+		}
+		Assert.True(sizes.Count > 1);
 		play.Roll(Play.PathToGoal(game).GetRange(0, 1));
 		Vector3 cube = game.player.localPosition;
 		Vector3 shadow = UnityEngine.Object.FindObjectOfType<ShadowPlayer>().transform.localPosition;

@@ -475,13 +475,7 @@ public class JobTests
 		Play play = Play.Returning(1);
 		Transform logo = UnityEngine.Object.FindObjectOfType<UpMove>().transform;
 		play.Do("wait 2.5");
-		System.Collections.Generic.HashSet<float> heights = new System.Collections.Generic.HashSet<float>();
-		for (int i = 0; i < 8; i++)
-		{
-			play.Do("wait 0.25");
-			heights.Add(logo.position.y);
-		}
-		Assert.True(heights.Count > 2);
+		Assert.True(play.Distinct(8, "wait 0.25", () => logo.position.y) > 2);
 		GradientBackground background = UnityEngine.Object.FindObjectOfType<GradientBackground>();
 		background.colorGradients[1].SetKeys(new GradientColorKey[5], null);
 		Play.Any<ScenarioManager>().NextScenario();
@@ -496,13 +490,7 @@ public class JobTests
 		Transform bush = UnityEngine.Object.FindObjectOfType<DecorationMovement>().transform;
 		play.Do("wait 9");
 		Assert.NotEqual(at, cloud.localPosition);
-		System.Collections.Generic.HashSet<Vector3> sizes = new System.Collections.Generic.HashSet<Vector3>();
-		for (int i = 0; i < 3; i++)
-		{
-			play.Do("wait 0.1");
-			sizes.Add(bush.localScale);
-		}
-		Assert.True(sizes.Count > 1);
+		Assert.True(play.Distinct(3, "wait 0.1", () => bush.localScale) > 1);
 		play.Roll(Play.PathToGoal(game).GetRange(0, 1));
 		Vector3 cube = game.player.localPosition;
 		Vector3 shadow = UnityEngine.Object.FindObjectOfType<ShadowPlayer>().transform.localPosition;

@@ -69,6 +69,18 @@ public class Play
 		return printed;
 	}
 
+	/// <summary>How many different values the reading gives, read after each of the waits.</summary>
+	public int Distinct<T>(int reads, string wait, Func<T> read)
+	{
+		HashSet<T> seen = new HashSet<T>();
+		for (int i = 0; i < reads; i++)
+		{
+			Do(wait);
+			seen.Add(read());
+		}
+		return seen.Count;
+	}
+
 	/// <summary>Runs the commands and returns what they printed.</summary>
 	public string Do(params string[] commands)
 	{
